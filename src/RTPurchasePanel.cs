@@ -38,7 +38,7 @@ public class RTPurchasePanel : MonoBehaviour
 
     public Text ticketContentText;
 
-    public Purchaser purchaser;
+    public RTIPAManager purchaser;
 
     private void Start()
     {

@@ -160,7 +160,7 @@ public class RTStorePanel : MonoBehaviour
 			goodId = 20;
 		}
 		// A type matching none of the branches is stored with goodId 0.
-		PersistentSingleton<SDDataManager>.Instance.setGood(goodIndex, goodId, (int)goodsType);
+		PersistentSingleton<SDDataManager>.Instance.setGood(goodIndex, goodId, (int)goodsType, false);
 	}
 
 	public int getEquipGoodId(string fileName)

@@ -5458,7 +5458,7 @@ public class SDDataManager : PersistentSingleton<SDDataManager> {
 		// 利用异常处理时，如果没有网络或者其他情况不能访问相应网页时可以把时间设置为系统当前时间  
 		try {  
 			string strDate = string.Empty;  
-			request = System.Net.WebRequest.Create("https://www.baidu.com");  
+			request = System.Net.WebRequest.Create(Environment.GetEnvironmentVariable("GAME_TIME_SERVER") ?? "https://www.baidu.com");  
 			request.Timeout = 3000 ;//设置超时时间为3000ms  
 			request.Credentials = System.Net.CredentialCache.DefaultCredentials;  
 			respone = request.GetResponse();  

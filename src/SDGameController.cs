@@ -400,8 +400,8 @@ public class SDGameController : MonoBehaviour
         setupEnemyBgEffect();
 
         // If no BOSS row covers this level, enemyList is empty and this index throws.
-        int enemyId = enemyList[UnityEngine.Random.Range(0, enemyList.Count)];
-        addEnemy(enemyId, 0, true);
+        int bossId = enemyList[UnityEngine.Random.Range(0, enemyList.Count)];
+        addEnemy(bossId, 0, true);
 
         PersistentSingleton<SDGameManager>.Instance.audioManager.playBossCominEffect();
     }

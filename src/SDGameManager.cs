@@ -48,6 +48,12 @@ public class SDGameManager : PersistentSingleton<SDGameManager>
 	[NonSerialized]
 	public bool DEBUG_CN_VERSION = true;
 
+	[NonSerialized]
+	public bool DEBUG_SKIP_ADS_AND_PAY = false;
+
+	[NonSerialized]
+	public bool DEBUG_ENBLE_PAY = true;
+
 	// sound clip
 	public SLSoundManager audioManager;
 

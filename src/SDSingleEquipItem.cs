@@ -50,7 +50,7 @@ public void BtnTapped()
         forgeTenSuccess.forgeSuccess.transform.localScale = Vector3.one;
         PersistentSingleton<UIEffectManager>.Instance.showAnimFadeIn(forgeTenSuccess.forgeSuccess.transform);
 
-        forgeTenSuccess.forgeSuccess.showRepeatForgeBtn(false);
+        forgeTenSuccess.forgeSuccess.showRepeatForgeBtn(false, 0);
         if (type == SDConstants.ForgeType.Handheld)
         {
             forgeTenSuccess.forgeSuccess.singleEquipItem = this;

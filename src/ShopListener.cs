@@ -2,6 +2,7 @@ using UnityEngine;
 public class ShopListener : MonoBehaviour
 {
     public RTPurchasePanel purchasePanel;
+    public RTDoubleCoinPanel doubleCoinPanel;
     //处理待处理交易回调
 	public void PaySuccess (string id)
 	{
@@ -35,9 +36,9 @@ public class ShopListener : MonoBehaviour
         }
         else if (id == SDConstants.product_10)
         {
-            if(purchasePanel != null)
+            if(doubleCoinPanel != null)
             {
-                purchasePanel.buyDoubleCoinSuccess();                
+                doubleCoinPanel.buyDoubleCoinSuccess();                
             }
             else
             {

@@ -1,0 +1,22 @@
+// The start: does the Unity player's part. It registers the scenes and prefabs the game loads,
+// loads the first scene (Open), runs frames and takes typed input, one command a line
+// (see README: tap, type, click, key, wait, screen, quit).
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		// The game asks a time server for the date; the player points it at this machine, where
+		// nothing answers and the game takes the local clock.
+		if (Environment.GetEnvironmentVariable("GAME_TIME_SERVER") == null) Environment.SetEnvironmentVariable("GAME_TIME_SERVER", "http://127.0.0.1:9/");
+		Player.Start();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (!Player.Command(line, Console.Out)) break;
+		}
+		return 0;
+	}
+}

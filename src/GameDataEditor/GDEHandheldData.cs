@@ -1,0 +1,33 @@
+namespace GameDataEditor
+{
+	public class GDEHandheldData : IGDEData
+	{
+		public GDEHandheldData(string key) : base(key)
+		{
+		}
+
+		public int id
+		{
+			get { return GetInt("id"); }
+			set { SetInt("id", value); }
+		}
+
+		public int lv
+		{
+			get { return GetInt("lv"); }
+			set { SetInt("lv", value); }
+		}
+
+		public int num
+		{
+			get { return GetInt("num"); }
+			set { SetInt("num", value); }
+		}
+
+		public int handheldType
+		{
+			get { return GetInt("handheldType"); }
+			set { SetInt("handheldType", value); }
+		}
+	}
+}

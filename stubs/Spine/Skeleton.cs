@@ -1,0 +1,10 @@
+// Stand-in for the Spine runtime's Skeleton (namespace Spine): holds the skeleton's colour alpha that DOTweenUtil fades.
+namespace Spine
+{
+	public class Skeleton
+	{
+		public float r = 1f, g = 1f, b = 1f;
+
+		public float a { get; set; } = 1f;
+	}
+}

@@ -1,0 +1,48 @@
+// Starts the game through the player, as `dotnet run --project player` does, on a data folder of its own.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Harness
+{
+	public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+	static Harness()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		Environment.SetEnvironmentVariable("GAME_TIME_SERVER", "http://127.0.0.1:9/");
+	}
+
+	// A new player: no saved data, the game started at its first scene.
+	public static void NewGame()
+	{
+		Engine.Reset();
+		if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+		Directory.CreateDirectory(DataDir);
+		Engine.Reset();
+		Player.Start();
+	}
+
+	// The player quit and started again on the same saved data.
+	public static void Restart()
+	{
+		Engine.Reset();
+		Player.Start();
+	}
+
+	// Types the lines at the player and returns what it printed.
+	public static string Type(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in lines) Player.Command(line, output);
+		return output.ToString();
+	}
+
+	public static string Screen()
+	{
+		return Type("screen");
+	}
+}
