@@ -44,6 +44,20 @@ public static class Builder
 		foreach (GameObject root in roots) root.SetActive(true);
 	}
 
+	// The one component of type T under root, active or not (null if none).
+	public static T Find<T>(GameObject root) where T : Component
+	{
+		return root.GetComponentInChildren<T>(true);
+	}
+
+	// A prefab: built as an asset (not in the scene, no lifecycle), filled like a scene object.
+	// The game instantiates it.
+	public static Transform Prefab(System.Func<GameObject> build)
+	{
+		GameObject prefab = Engine.BuildAsset(() => { GameObject go = build(); Fill(go); return go; });
+		return prefab.transform;
+	}
+
 	// Is this field one the scene fills with a blank object?
 	static bool IsPlain(FieldInfo f)
 	{
