@@ -38,6 +38,7 @@ public static partial class Scenes
 			effects.gameObject,
 			Builder.Add<UIEffectManager>("UIEffectManager", null, false).gameObject,
 			Builder.Add<RONativeBridge>("RONativeBridge", null, false).gameObject,
+			Models.Manager(),
 		};
 	}
 

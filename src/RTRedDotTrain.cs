@@ -4,7 +4,7 @@ using UnityEngine;
 /// Alternates on every check: shown, then hidden, then shown again, as the stored flag flips each
 /// time.
 /// </summary>
-public class RTReddotTrain : RTBasicRedDotController
+public class RTRedDotTrain : RTBasicRedDotController
 {
 
 	public override void CheckRedDot(){

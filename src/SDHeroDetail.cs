@@ -22,8 +22,16 @@ public class SDHeroDetail : MonoBehaviour {
 	public Text statusText;
 	public Text fightForceText;
 	public SDSkillPanelController skillPanelController;
-	public Image[] equipImgs;
-	public Text[] equipTexts;
+	public Image armorImg;
+	public Image masterHandImg;
+	public Image slaveHandImg;
+	public Image stone1Img;
+	public Image stone2Img;
+	public Text armorText;
+	public Text masterHandText;
+	public Text slaveHandText;
+	public Text stone1Text;
+	public Text stone2Text;
 	public Transform stone2Slot;
 	public SDEquipSelect equipSelect;
 
@@ -62,26 +70,26 @@ public class SDHeroDetail : MonoBehaviour {
 
 		skillPanelController.initSkillPanel (getSkills (career, ro.starNum), _hero);
 
-		setEquipSlot (0, SDDataManager.Instance.GetHeroEquipArmor (hashcode), "armor");
-		setEquipSlot (1, SDDataManager.Instance.GetHeroEquipMasterHand (hashcode), "handheld");
-		setEquipSlot (2, SDDataManager.Instance.GetHeroEquipSlaveHand (hashcode), "handheld");
-		setEquipSlot (3, SDDataManager.Instance.GetHeroEquipStone (hashcode, false), "stone");
-		setEquipSlot (4, SDDataManager.Instance.GetHeroEquipStone (hashcode, true), "stone");
+		setEquipSlot (armorImg, armorText, SDDataManager.Instance.GetHeroEquipArmor (hashcode), "armor");
+		setEquipSlot (masterHandImg, masterHandText, SDDataManager.Instance.GetHeroEquipMasterHand (hashcode), "handheld");
+		setEquipSlot (slaveHandImg, slaveHandText, SDDataManager.Instance.GetHeroEquipSlaveHand (hashcode), "handheld");
+		setEquipSlot (stone1Img, stone1Text, SDDataManager.Instance.GetHeroEquipStone (hashcode, false), "stone");
+		setEquipSlot (stone2Img, stone2Text, SDDataManager.Instance.GetHeroEquipStone (hashcode, true), "stone");
 		// Only knights that can wear two stones get the second stone slot.
 		stone2Slot.gameObject.SetActive (ro.canEquipTwoStones);
 	}
 
-	void setEquipSlot (int slot, GDEEquipmentData equip, string fileName) {
-		equipImgs [slot].sprite = Resources.Load<Sprite> ("Sprites/empty");
-		equipTexts [slot].text = string.Empty;
+	void setEquipSlot (Image equipImg, Text equipText, GDEEquipmentData equip, string fileName) {
+		equipImg.sprite = Resources.Load<Sprite> ("Sprites/empty");
+		equipText.text = string.Empty;
 		if (equip == null || equip.equipId == 0) {
 			return;
 		}
 		List<Dictionary<string,string>> list = SDDataManager.Instance.ReadFromCSV (fileName);
 		for (int i = 0; i < list.Count; i++) {
 			if (list [i] ["id"] == equip.equipId.ToString ()) {
-				equipImgs [slot].sprite = Resources.Load<Sprite> ("Sprites/EquipImage/" + list [i] ["image"]);
-				equipTexts [slot].text = SDDataManager.Instance.getEquipNameTranslation (list [i] ["name"]);
+				equipImg.sprite = Resources.Load<Sprite> ("Sprites/EquipImage/" + list [i] ["image"]);
+				equipText.text = SDDataManager.Instance.getEquipNameTranslation (list [i] ["name"]);
 				break;
 			}
 		}

@@ -5,8 +5,9 @@ using GameDataEditor;
 
 /// <summary>
 /// One tile of an SDPageController list: an owned knight or an unequipped armor, handheld or stone.
-/// A tap hands the tile to the panel it sits in: gear to SDEquipSelect, a knight to the knight list's
-/// detail, or to the panel the knight picker (SDHeroesSelect) was opened for.
+/// A tap hands the tile to the panel it sits in: an employer to the hire panel's detail, gear to
+/// SDEquipSelect, a knight to the knight list's detail, or to the panel the knight picker
+/// (SDHeroesSelect) was opened for.
 /// </summary>
 public class SDSingleItem : MonoBehaviour {
 	public Transform knightPanel;
@@ -103,6 +104,18 @@ public class SDSingleItem : MonoBehaviour {
 	}
 
 	public void BtnTapped () {
+		// An employer tile of the hire panel opens that employer's hire detail.
+		RTSingleHireItem hireItem = GetComponentInParent<RTSingleHireItem> ();
+		if (hireItem != null) {
+			RTHirePanel hirePanel = GetComponentInParent<RTHirePanel> ();
+			SDGameManager.Instance.currentEmployerIndex = hireItem.employerIndex;
+			hirePanel.heroInfo.currentSelectHeroId = itemId;
+			hirePanel.heroInfo.currentSelectHeroExp = itemExp;
+			hirePanel.heroInfo.currentSelectHeroLv = itemLevel;
+			hirePanel.selectEffect.position = transform.position;
+			hirePanel.showHeroDetail ();
+			return;
+		}
 		if (isEquip) {
 			GetComponentInParent<SDEquipSelect> ().equipItem (this);
 			return;
