@@ -21,6 +21,12 @@ public static class Player
 		Engine.Frame();
 	}
 
+	// The player leaves the game (quit or the end of input).
+	public static void Quit()
+	{
+		Engine.Quit();
+	}
+
 	// Runs one typed command; false when the player should quit.
 	public static bool Command(string line, TextWriter output)
 	{
@@ -59,6 +65,7 @@ public static class Player
 		{
 			Button button = target.GetComponent<Button>();
 			if (button == null) throw new InvalidOperationException(parts[0] + " has no Button");
+			if (!button.interactable) throw new InvalidOperationException(parts[0] + " is not interactable");
 			button.onClick.Invoke();
 			return;
 		}

@@ -627,25 +627,23 @@ public class RTBagItemDetail : MonoBehaviour
 
         if (type == SDConstants.BagItemsType.Armor)
         {
-            // Equipment sell calls receive itemLevel as the second argument, whereas
-            // sellAllBtnTapped passes itemNum in the same place.
-            PersistentSingleton<SDDataManager>.Instance.sellArmor(bagItem.itemId, bagItem.itemLevel);
+            PersistentSingleton<SDDataManager>.Instance.sellArmor(bagItem.itemId, 1);
         }
         else if (type == SDConstants.BagItemsType.Handheld)
         {
-            PersistentSingleton<SDDataManager>.Instance.sellHandheld(bagItem.itemId, bagItem.itemLevel);
+            PersistentSingleton<SDDataManager>.Instance.sellHandheld(bagItem.itemId, 1);
         }
         else if (type == SDConstants.BagItemsType.Sword)
         {
-            PersistentSingleton<SDDataManager>.Instance.sellHandheld(bagItem.itemId, bagItem.itemLevel);
+            PersistentSingleton<SDDataManager>.Instance.sellHandheld(bagItem.itemId, 1);
         }
         else if (type == SDConstants.BagItemsType.Shield)
         {
-            PersistentSingleton<SDDataManager>.Instance.sellHandheld(bagItem.itemId, bagItem.itemLevel);
+            PersistentSingleton<SDDataManager>.Instance.sellHandheld(bagItem.itemId, 1);
         }
         else if (type == SDConstants.BagItemsType.Stone)
         {
-            PersistentSingleton<SDDataManager>.Instance.sellStone(bagItem.itemId, bagItem.itemLevel);
+            PersistentSingleton<SDDataManager>.Instance.sellStone(bagItem.itemId, 1);
         }
         else if (type == SDConstants.BagItemsType.Prop)
         {

@@ -50,7 +50,7 @@ public class RTOnlineParam : MonoBehaviour
         data.Add("channel", "official_taptap");
         try
         {
-            ResultResponse response = httpClient.OpenPostUrl("http://203.0.113.10:8080/studio/api/cross", null, data);
+            ResultResponse response = httpClient.OpenPostUrl(Environment.GetEnvironmentVariable("GAME_PARAM_SERVER") ?? "http://203.0.113.10:8080/studio/api/cross", null, data);
             JsonData content = JsonMapper.ToObject(response.GetContent("utf-8").ToString());
             int resultCode = int.Parse(content["resultCode"].ToJson());
             if (resultCode == 0)

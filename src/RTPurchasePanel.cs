@@ -200,7 +200,7 @@ public class RTPurchasePanel : MonoBehaviour
         {
             if (actionType == SLPopoutController.PopoutWindowAlertActionType.OnConfirm)
             {
-                this.purchaseVipSuccess();
+                purchaser.BuyProductID(SDConstants.product_7);
             }
         }, "Windows/PopoutVipStorePurchaseConfirmCon");
     }

@@ -61,41 +61,54 @@ public class RTPushManager : MonoBehaviour
 
   }
 
+  // Each reminder is scheduled (and cleared) by the Android activity, under the same name.
   public void pushNotiAfter10Min()
   {
-
-
+    if (InitNotificator())
+    {
+      m_ANObj.Call("pushNotiAfter10Min");
+    }
   }
 
   public void pushNotiAfter20Min()
   {
-
-
+    if (InitNotificator())
+    {
+      m_ANObj.Call("pushNotiAfter20Min");
+    }
   }
 
   public void pushNotiDaily()
   {
-
- 
-
+    if (InitNotificator())
+    {
+      m_ANObj.Call("pushNotiDaily");
+    }
   }
 
   public void clearPush()
   {
-
-
+    if (InitNotificator())
+    {
+      m_ANObj.Call("clearPush");
+    }
   }
-
 
   bool InitNotificator()
   {
-    
-    
-
-    return true;
-
-
+    if (m_ANObj == null)
+    {
+      try
+      {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        m_ANObj = jc.GetStatic<AndroidJavaObject>("currentActivity");
+      }
+      catch
+      {
+        Debug.Log("Pelnolix Init Notificator Fail");
+        return false;
+      }
+    }
+    return m_ANObj != null;
   }
-
-
 }

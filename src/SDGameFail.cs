@@ -22,6 +22,7 @@ public class SDGameFail : MonoBehaviour {
 	{
 		// Restarts the run from its starting stage rather than the stage just lost.
 		SDGameManager.Instance.currentLevel = SDGameManager.Instance.startLevel;
+		SDGameManager.Instance.isGameFinished = false;
 
 		SLLoadingSceneController.loadingScenePreAnimationName = string.Empty;
 

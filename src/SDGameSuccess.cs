@@ -24,6 +24,8 @@ public class SDGameSuccess : MonoBehaviour
 		coinText.text = "" + coinNum;
 		levelText.text = gm.startLevel + "-" + gm.currentLevel + SDGameManager.T("F");
 		doubleCoinBtn.gameObject.SetActive(coinNum > 0);
+		//the ad reward doubles the coins of the panel shown (success or fail layer)
+		FindObjectOfType<RTAdsInit>().gameSuccess = this;
 		if (dropMaterialsPage)
 		{
 			dropMaterialsPage.transform.parent.gameObject.SetActive(true);

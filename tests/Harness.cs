@@ -14,6 +14,7 @@ public static class Harness
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Environment.SetEnvironmentVariable("GAME_TIME_SERVER", "http://127.0.0.1:9/");
+		Environment.SetEnvironmentVariable("GAME_PARAM_SERVER", "http://127.0.0.1:9/studio/api/cross");
 	}
 
 	// A new player: no saved data, the game started at its first scene.
@@ -29,6 +30,7 @@ public static class Harness
 	// The player quit and started again on the same saved data.
 	public static void Restart()
 	{
+		Player.Quit();
 		Engine.Reset();
 		Player.Start();
 	}

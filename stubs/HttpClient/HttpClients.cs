@@ -7,21 +7,11 @@ namespace HttpClient
 {
 	public class HttpClients
 	{
-		// The game's server address is replaced by this setting's scheme, host and port (env GAME_PARAM_SERVER,
-		// default the local machine), so no run reaches an outside host.
-		public static string ServerSetting
-		{
-			get { return Environment.GetEnvironmentVariable("GAME_PARAM_SERVER") ?? "http://127.0.0.1:9/"; }
-		}
-
 		static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(3) };
 
 		public ResultResponse OpenPostUrl(string url, Dictionary<string, string> headers, Dictionary<string, string> data)
 		{
-			Uri given = new Uri(url);
-			Uri server = new Uri(ServerSetting);
-			UriBuilder target = new UriBuilder(given) { Scheme = server.Scheme, Host = server.Host, Port = server.Port };
-			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, target.Uri);
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
 			if (headers != null)
 				foreach (KeyValuePair<string, string> h in headers)
 					request.Headers.TryAddWithoutValidation(h.Key, h.Value);

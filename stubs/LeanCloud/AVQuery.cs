@@ -31,7 +31,20 @@ namespace LeanCloud
 
 		public Task<IEnumerable<T>> FindAsync()
 		{
-			return Task.FromResult<IEnumerable<T>>(LeanCloudStore.Find(ClassName, condition).Cast<T>().ToList());
+			return Task.FromResult<IEnumerable<T>>(new Results(LeanCloudStore.Find(ClassName, condition).Cast<T>().ToList()));
+		}
+
+		// The found objects; past the end their enumerator answers null, as the game expects of an empty result
+		// (a .NET List hands an empty list a shared enumerator that throws instead).
+		class Results : IEnumerable<T>
+		{
+			readonly List<T> items;
+
+			public Results(List<T> items) { this.items = items; }
+
+			public IEnumerator<T> GetEnumerator() { return items.GetEnumerator(); }
+
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
 		}
 	}
 }

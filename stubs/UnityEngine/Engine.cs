@@ -94,6 +94,22 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) => Input.Press(key);
 		public static void TouchAt(Vector3 screenPosition) => Input.Touch(screenPosition);
 
+		// The player leaves the game: every active behaviour hears OnApplicationFocus(false),
+		// OnApplicationPause(true) and OnApplicationQuit, as when a phone's player quits the app.
+		public static void Quit()
+		{
+			foreach (string message in new[] { "OnApplicationFocus", "OnApplicationPause", "OnApplicationQuit" })
+			{
+				foreach (GameObject root in roots.ToArray())
+				{
+					foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>())
+					{
+						if (mb != null && mb.isActiveAndEnabled) CallByName(mb, message, message == "OnApplicationPause", out bool found);
+					}
+				}
+			}
+		}
+
 		public static void Reset()
 		{
 			foreach (GameObject root in roots.ToArray()) DestroyNow(root);

@@ -1,0 +1,217 @@
+// The battle: the floor select, a fight to the end of the run (manual and auto), potions, the free
+// coin, the boss chest, revive, and the results with double coins, home and replay.
+using System.Linq;
+using GameDataEditor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class BattleTests
+{
+	// A new player at home, with these knights in the team (the game's own calls; exp 50000 is level 60).
+	static SDDataManager Home(int exp, params int[] heroIds)
+	{
+		Harness.NewGame();
+		Harness.Type("type inputField Camelot", "tap confirmNameBtn", "wait 2", "tap buttonStart", "wait 13");
+		SDDataManager dm = SDDataManager.Instance;
+		for (int i = 0; i < heroIds.Length; i++)
+		{
+			dm.setHeroOwned(heroIds[i], 1, exp, 1000 + i, "Knight" + i, 10);
+			dm.SetHeroTeam(i, 1000 + i);
+		}
+		return dm;
+	}
+
+	// Picks the floor block in the level select and waits for the first enemies.
+	static SDBattleManager Fight(int startLevel)
+	{
+		Harness.Type("tap SDHomeScene GameStartBtnTapped", "wait 1", "tap Level" + startLevel, "wait 6");
+		Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+		return Object.FindObjectOfType<SDBattleManager>();
+	}
+
+	// Manual play: on each knight's turn, its default skill on the first enemy left (a click on it).
+	static void PlayUntilFinished(SDBattleManager bm)
+	{
+		for (int n = 0; n < 2000 && !SDGameManager.Instance.isGameFinished; n++)
+		{
+			if (bm.isWaitingPlayerAction && !SDGameManager.Instance.isGamePaused && bm.remainingEnermyUnits.Count > 0)
+			{
+				Harness.Type("click " + bm.remainingEnermyUnits[0].name);
+			}
+			Harness.Type("wait 0.5");
+		}
+		Assert.True(SDGameManager.Instance.isGameFinished);
+	}
+
+	static int Coins(string layer)
+	{
+		return int.Parse(Player.Find(layer + "/coinText").GetComponent<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
+	public void FloorSelectRefusesLockedFloorsAndAnEmptyTeam()
+	{
+		Home(0);
+		Harness.Type("tap SDHomeScene GameStartBtnTapped", "wait 1");
+		string screen = Harness.Screen();
+		Assert.Contains("Level1", screen);
+		Assert.Contains("11-20F", screen);
+
+		Assert.Contains("PassLevelFirst", Harness.Type("tap Level11", "screen"));
+		Assert.Contains("Select1Knight", Harness.Type("tap Level1", "screen"));
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+
+		SDDataManager.Instance.setHeroOwned(1, 1, 0, 1000, "Knight", 10);
+		SDDataManager.Instance.SetHeroTeam(0, 1000);
+		Harness.Type("tap Level1", "wait 6");
+		Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, SDGameManager.Instance.currentLevel);
+		Assert.Contains("HERO1000", Harness.Screen());
+	}
+
+	[Fact]
+	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsAndGoHome()
+	{
+		SDDataManager dm = Home(0, 1);
+		SDBattleManager bm = Fight(1);
+		PlayUntilFinished(bm);
+
+		// A new player (tutorial not done) gets no revive offer: the results show what the run won.
+		Assert.True(dm.GetMaxPassLevel() >= 1);
+		Assert.True(bm.remainingHeroUnits.Count == 0);
+		Harness.Type("wait 2");
+		int won = Coins("gameFailLayer");
+		Assert.True(won > 0);
+		Assert.Equal(1000 + won, dm.GetCoin());
+		Assert.Contains("1-" + SDGameManager.Instance.currentLevel + "F", Harness.Screen());
+
+		Harness.Type("tap gameFailLayer/doubleCoinBtn", "wait 1");
+		Assert.Equal(2 * won, Coins("gameFailLayer"));
+		Assert.Equal(1000 + 2 * won, dm.GetCoin());
+		int materials = dm.playerData.materials.Sum(m => m.num);
+
+		Harness.Type("wait 61", "tap gameFailLayer/homeBtn", "wait 3");
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+		Assert.True(SDGameManager.Instance.isShowInteAds);
+
+		Harness.Restart();
+		Assert.Equal(1000 + 2 * won, SDDataManager.Instance.GetCoin());
+		Assert.Equal(materials, SDDataManager.Instance.playerData.materials.Sum(m => m.num));
+	}
+
+	[Fact]
+	public void AutoBattleWinsTheRunAtFloor100AndReplayStartsAgain()
+	{
+		SDDataManager dm = Home(50000, 80001, 280001, 380001);
+		dm.SetMaxPassLevel(91);
+		SDBattleManager bm = Fight(91);
+		Harness.Type("tap autoBattleBtn");
+		Assert.Contains("autoBattleText: AUTO", Harness.Screen());
+		for (int n = 0; n < 400 && !SDGameManager.Instance.isGameFinished; n++)
+		{
+			// The boss chest of floor 90 opens by itself on auto; later ones are tapped away.
+			Harness.Type("wait 1");
+		}
+		Assert.True(SDGameManager.Instance.isGameFinished);
+		Assert.Equal(100, SDGameManager.Instance.currentLevel);
+		Assert.Equal(101, dm.GetMaxPassLevel());
+		Harness.Type("wait 1");
+		Assert.Contains("91-100F", Harness.Screen());
+		Assert.True(Coins("gameSuccessLayer") > 0);
+
+		Harness.Type("tap gameSuccessLayer/replayBtn", "wait 6");
+		Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+		Assert.Equal(91, SDGameManager.Instance.currentLevel);
+		Assert.False(SDGameManager.Instance.isGameFinished);
+	}
+
+	[Fact]
+	public void APotionHealsTheKnightChosenByAClick()
+	{
+		SDDataManager dm = Home(0, 1);
+		dm.addPotion(10071, true, 2);
+		SDBattleManager bm = Fight(1);
+		SDBattleUnit hero = bm.allHeroUnits[0];
+		hero._hpController.getDamaged(10, false);
+		int hp = hero._hpController.CurrentHp;
+		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
+
+		Harness.Type("tap potionBtn", "wait 1");
+		Assert.True(SDGameManager.Instance.isGamePaused);
+		Harness.Type("tap BagItem0", "tap useBtn", "wait 1");
+		Assert.Equal(1, dm.playerData.potions.First(p => p.id == 10071).num);
+		Harness.Type("click HERO1000", "wait 2");
+		Assert.Equal(System.Math.Min(hero._hpController.MaxHp, hp + 50), hero._hpController.CurrentHp);
+		Assert.False(SDGameManager.Instance.isUsingPotion);
+	}
+
+	[Fact]
+	public void TheFreeCoinComesAfterTwoMinutesAndPaysOnATap()
+	{
+		SDDataManager dm = Home(0, 1);
+		SDBattleManager bm = Fight(1);
+		Assert.Null(Player.Find("freeCoin"));
+		Harness.Type("wait 120");
+		Assert.NotNull(Player.Find("freeCoin"));
+
+		int coins = dm.GetCoin();
+		int pay = bm.remainingEnermyUnits[0].getUnitGoldRate();
+		Random.InitState(1);	// the 70 % branch: the coin flies to the purse
+		Harness.Type("tap freeCoin", "wait 2");
+		Assert.Null(Player.Find("freeCoin"));
+		Assert.Equal(coins + pay, dm.GetCoin());
+		Assert.Equal(1, SDGameManager.Instance.freeCoinGetTimes);
+	}
+
+	[Fact]
+	public void TheBossChestOfFloor10GivesItsRewardThenTheNextFloorStarts()
+	{
+		SDDataManager dm = Home(50000, 80001, 280001);
+		SDBattleManager bm = Fight(1);
+		for (int n = 0; n < 600 && Player.Find("SDBonus") == null; n++)
+		{
+			if (bm.isWaitingPlayerAction && bm.remainingEnermyUnits.Count > 0) Harness.Type("click " + bm.remainingEnermyUnits[0].name);
+			Harness.Type("wait 0.5");
+		}
+		Assert.NotNull(Player.Find("SDBonus"));
+		Assert.True(SDGameManager.Instance.isGamePaused);
+
+		SDBonus bonus = Object.FindObjectOfType<SDBonus>();
+		int coins = dm.GetCoin();
+		int items = dm.playerData.potions.Count + dm.playerData.armors.Count + dm.playerData.handhelds.Count + dm.playerData.stones.Count;
+		Harness.Type("tap bonus1", "wait 2");
+		if (bonus.bonus1Type == SDConstants.BonusType.Gold) Assert.Equal(coins + bonus.bonus1Id, dm.GetCoin());
+		else Assert.Equal(items + 1, dm.playerData.potions.Count + dm.playerData.armors.Count + dm.playerData.handhelds.Count + dm.playerData.stones.Count);
+
+		// The chest layer closes by itself and the next floor starts.
+		Assert.Null(Player.Find("SDBonus"));
+		Harness.Type("wait 5");
+		Assert.Equal(11, SDGameManager.Instance.currentLevel);
+		Assert.Equal(11, dm.GetMaxPassLevel());
+	}
+
+	[Fact]
+	public void AfterTheTutorialTheFallenKnightsReviveByAVideoOncePerOffer()
+	{
+		SDDataManager dm = Home(0, 1);
+		PlayerPrefs.SetInt("tut_start_game", 1);
+		dm.SetMaxPassLevel(11);
+		SDBattleManager bm = Fight(11);
+		PlayUntilFinished(bm);
+		Harness.Type("wait 1");
+		Assert.Contains("RTGameRevive", Harness.Screen());
+
+		Harness.Type("tap reviveBtn", "wait 4");
+		Assert.Equal(1, PlayerPrefs.GetInt("reviveTimes", 0));
+		Assert.False(SDGameManager.Instance.isGameFinished);
+		Assert.Single(bm.remainingHeroUnits);
+		Assert.Equal(bm.remainingHeroUnits[0]._hpController.MaxHp, bm.remainingHeroUnits[0]._hpController.CurrentHp);
+
+		// A second fall on the same floor offers no revive: the results come at once.
+		PlayUntilFinished(bm);
+		Harness.Type("wait 1");
+		Assert.Null(Player.Find("RTGameRevive"));
+		Assert.NotNull(Player.Find("gameFailLayer"));
+	}
+}

@@ -1,0 +1,110 @@
+// HomeScene's root: its start for a new and a returning player, the back key there, and the new-player
+// tutorial (hire, first fight, decorate, goals).
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class HomeTests
+{
+	// Runs the lines with the game's own log (Debug.Log, uncaught exceptions) captured; returns it.
+	static string Logged(params string[] lines)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { log.Write(Harness.Type(lines)); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
+	// A new player names the kingdom, starts and sees the story; the tutorial steps already done are set first.
+	static string NewPlayerHome(params string[] tutsDone)
+	{
+		Harness.NewGame();
+		foreach (string tut in tutsDone) PlayerPrefs.SetInt(tut, 1);
+		return Logged("type inputField Arthur", "tap confirmNameBtn", "wait 2", "tap buttonStart", "wait 13");
+	}
+
+	// Reads the next dialog line away, then presses the tutorial popout's steps.
+	static void Dialog(int steps)
+	{
+		Harness.Type("wait 1", "tap confirmButton", "wait 1");
+		for (int i = 0; i < steps; i++) Harness.Type("tap SLPopoutIntro", "wait 1");
+	}
+
+	[Fact]
+	public void HomeStartsForNewAndReturningPlayerShowingTheCastle()
+	{
+		string log = NewPlayerHome();
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+		Assert.DoesNotContain("Exception", log);
+		string screen = Harness.Screen();
+		Assert.Contains("mainCastleLvText: Guild:LV." + SDDataManager.Instance.getMainCastleLevel(), screen);
+		Assert.Contains("coinText: 1.0K", screen);
+
+		Harness.Restart();
+		log = Logged("wait 2", "tap buttonStart", "wait 2");
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Contains("mainCastleLvText: Guild:LV.1", Harness.Screen());
+	}
+
+	[Fact]
+	public void BackKeyClosesTheTopPanelThenGoesToOpenButNotDuringTheTutorial()
+	{
+		NewPlayerHome();
+		Harness.Type("wait 1", "key escape", "wait 1");
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+
+		// After the tutorial, the day's first visit opens the daily sign-up on top.
+		NewPlayerHome("tut_hire", "tut_start_game", "tut_deco");
+		Assert.Contains("RTSignUpPanel", Harness.Screen());
+		Harness.Type("key escape", "wait 1");
+		Assert.DoesNotContain("RTSignUpPanel", Harness.Screen());
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+		Harness.Type("key escape", "wait 1");
+		Assert.Equal("Open", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void TutorialHiresAKnightThenLeadsToTheFirstFight()
+	{
+		NewPlayerHome();
+		Assert.Contains("content: dialogs_hire_part1", Harness.Screen());
+		Assert.DoesNotContain("storeBtn", Harness.Screen());
+		Dialog(0);
+		Assert.Contains("content: TUT_HIRE_1", Harness.Screen());
+		Harness.Type("tap SLPopoutIntro", "wait 1", "tap SLPopoutIntro", "wait 1");
+		Assert.Contains("RTHirePanel", Harness.Screen());
+		Dialog(2);
+		Assert.Equal(1, PlayerPrefs.GetInt("tut_hire", 0));
+		Assert.Single(SDDataManager.Instance.GetHeroOwned());
+		Dialog(2);
+		Assert.DoesNotContain("RTLeague", Harness.Screen());
+		Dialog(1);
+		Assert.Equal(1, PlayerPrefs.GetInt("tut_start_game", 0));
+		Assert.Contains("SDLevelSelect", Harness.Screen());
+	}
+
+	[Fact]
+	public void TutorialDecoratesThenSetsGoalsAndGivesBackTheHomeScreen()
+	{
+		NewPlayerHome("tut_hire", "tut_start_game");
+		Assert.Contains("content: dialogs_deco_part1", Harness.Screen());
+		Assert.False(RTAndroidBackController.Instance.enableBackBtn);
+		Dialog(2);
+		Assert.Contains("RTDecorationPanel", Harness.Screen());
+		Dialog(3);
+		Assert.Equal(1, SDDataManager.Instance.getDecoWallLv());
+		Assert.Equal(1, PlayerPrefs.GetInt("tut_deco", 0));
+		Dialog(0);
+		Assert.Equal(5, SDDataManager.Instance.getTargets().Count);
+		Assert.Contains("content: TUT_TARGET_1", Harness.Screen());
+		Harness.Type("tap SLPopoutIntro", "wait 1", "tap SLPopoutIntro", "wait 1");
+		Dialog(0);
+		Assert.True(RTAndroidBackController.Instance.enableBackBtn);
+		Assert.Contains("storeBtn", Harness.Screen());
+	}
+}
