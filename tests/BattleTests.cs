@@ -11,8 +11,7 @@ public class BattleTests
 	// A new player at home, with these knights in the team (the game's own calls; exp 50000 is level 60).
 	static SDDataManager Home(int exp, params int[] heroIds)
 	{
-		Harness.NewGame();
-		Harness.Type("type inputField Camelot", "tap confirmNameBtn", "wait 2", "tap buttonStart", "wait 13");
+		Harness.NewPlayerAtHome();
 		SDDataManager dm = SDDataManager.Instance;
 		for (int i = 0; i < heroIds.Length; i++)
 		{

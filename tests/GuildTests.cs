@@ -13,8 +13,7 @@ public class GuildTests
 	// A new player at HomeScene.
 	static void Home()
 	{
-		Harness.NewGame();
-		Harness.Type("type inputField Arthur", "tap confirmNameBtn", "wait 2", "tap buttonStart", "wait 13");
+		Harness.NewPlayerAtHome();
 	}
 
 	// The game's minute save, then the player starts again and returns home.
@@ -25,10 +24,6 @@ public class GuildTests
 		Harness.Type("wait 2", "tap buttonStart", "wait 2");
 	}
 
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<Text>().text;
-	}
 
 	static int Handhelds(int id)
 	{
@@ -49,7 +44,7 @@ public class GuildTests
 		int hireCap = Data.getMaxKnightHireNum();
 		Harness.Type("tap SDHomeScene LeagueBtnTapped", "wait 1", "tap RTLeague upgradeBtnTapped", "wait 1");
 		Harness.Type("tap RTDecorationPanel wallUpgradeBtnTapped");
-		Assert.Equal(SDGameManager.T("LV.") + "1/30", Text("wallLvText"));
+		Assert.Equal(SDGameManager.T("LV.") + "1/30", Harness.Text("wallLvText"));
 		Assert.Contains(string.Format(SDGameManager.T("UpgradeGuildFirst"), 2), Harness.Type("tap RTDecorationPanel wallUpgradeBtnTapped", "screen"));
 
 		foreach (string building in new[] { "garden", "congressHall", "knightResidence", "knightRestaurant", "altar", "stable", "utilityRoom", "mageHall" })
@@ -57,7 +52,7 @@ public class GuildTests
 			Harness.Type("tap RTDecorationPanel " + building + "UpgradeBtnTapped");
 		}
 		Assert.Equal(3, Data.getMainCastleLevel());
-		Assert.Equal(SDGameManager.T("LV.") + "3/30", Text("RTDecorationPanel/mainCastleLvText"));
+		Assert.Equal(SDGameManager.T("LV.") + "3/30", Harness.Text("RTDecorationPanel/mainCastleLvText"));
 		Assert.Equal(hireCap + 3, Data.getMaxKnightHireNum());
 		Assert.Equal(10000 - 900, Data.GetCoin());
 
@@ -65,7 +60,7 @@ public class GuildTests
 		Assert.Contains(SDGameManager.T("CoinsNotEnough"), Harness.Type("tap RTDecorationPanel wallUpgradeBtnTapped", "screen"));
 		Assert.Equal(1, Data.getDecoWallLv());
 		Harness.Type("tap RTDecorationPanel closeBtnTapped");
-		Assert.Equal(SDGameManager.T("Guild") + ":" + SDGameManager.T("LV.") + 3, Text("SDHomeScene/mainCastleLvText"));
+		Assert.Equal(SDGameManager.T("Guild") + ":" + SDGameManager.T("LV.") + 3, Harness.Text("SDHomeScene/mainCastleLvText"));
 
 		SaveAndRestart();
 		Assert.Equal(3, Data.getMainCastleLevel());
@@ -80,8 +75,8 @@ public class GuildTests
 		GiveSwords(3);
 		Data.addArmor(1011, 1, (int)Data.getArmorTypeByString("重甲"), 2);
 		Harness.Type("tap SDHomeScene LeagueBtnTapped", "wait 1", "tap RTLeague bagBtnTapped", "wait 1");
-		Assert.Equal("容量:2/20", Text("RTBagPanel/numText"));
-		Assert.Equal("X3", Text("bagItem0/numText"));
+		Assert.Equal("容量:2/20", Harness.Text("RTBagPanel/numText"));
+		Assert.Equal("X3", Harness.Text("bagItem0/numText"));
 
 		Harness.Type("tap bagItem0", "wait 1", "tap RTBagItemDetail sellOneBtnTapped");
 		Assert.Equal(2, Handhelds(1011));
@@ -89,11 +84,11 @@ public class GuildTests
 		Harness.Type("tap RTBagItemDetail sellAllBtnTapped", "wait 1");
 		Assert.Equal(0, Handhelds(1011));
 		Assert.Equal(1030, Data.GetCoin());
-		Assert.Equal("容量:1/20", Text("RTBagPanel/numText"));
+		Assert.Equal("容量:1/20", Harness.Text("RTBagPanel/numText"));
 
 		Harness.Type("tap RTBagPanel armorTypeBtnTapped", "tap RTBagPanel quickSellBtnTapped");
-		Assert.Equal("X2", Text("bagItem0/numText"));
-		Assert.Equal("20", Text("bagItem0/quickSellPanel/quickSellPriceText"));
+		Assert.Equal("X2", Harness.Text("bagItem0/numText"));
+		Assert.Equal("20", Harness.Text("bagItem0/quickSellPanel/quickSellPriceText"));
 		Harness.Type("tap bagItem0/quickSellPanel");
 		Assert.Empty(Data.GetAllUnequipArmors());
 		Assert.Equal(1050, Data.GetCoin());
@@ -123,13 +118,13 @@ public class GuildTests
 	{
 		Home();
 		Harness.Type("tap SDHomeScene LeagueBtnTapped", "wait 1", "tap RTLeague bagBtnTapped", "wait 1");
-		Assert.Equal("40.0K", Text("bagGroup5/priceText"));
+		Assert.Equal("40.0K", Harness.Text("bagGroup5/priceText"));
 		Assert.Contains(SDGameManager.T("CoinsNotEnough"), Harness.Type("tap bagGroup5/unlockBtn", "screen"));
 		Data.ChangeCoin(39000);
 		Harness.Type("tap bagGroup5/unlockBtn");
 		Assert.Equal(20 + SDConstants.bagItemUnlockedNumPerTime, Data.getHandheldUnlockedNum());
 		Assert.Equal(0, Data.GetCoin());
-		Assert.Equal("容量:1/" + Data.getHandheldUnlockedNum(), Text("RTBagPanel/numText"));
+		Assert.Equal("容量:1/" + Data.getHandheldUnlockedNum(), Harness.Text("RTBagPanel/numText"));
 
 		SaveAndRestart();
 		Assert.Equal(20 + SDConstants.bagItemUnlockedNumPerTime, Data.getHandheldUnlockedNum());
@@ -191,12 +186,12 @@ public class GuildTests
 	{
 		Home();
 		OpenForge();
-		Assert.Equal("0/10", Text("RTForgePanel/expText"));
+		Assert.Equal("0/10", Harness.Text("RTForgePanel/expText"));
 		Assert.Contains(SDGameManager.T("DiamondNotEnough"), Harness.Type("tap RTForgePanel upgradeBtnTapped", "tap ConfirmBtn", "screen"));
 		Data.ChangeGem(3);
 		Harness.Type("tap RTForgePanel upgradeBtnTapped", "tap ConfirmBtn", "wait 1");
 		Assert.Equal(2, Data.getForgeLevel());
-		Assert.Equal("2", Text("RTForgePanel/forgeLevel"));
+		Assert.Equal("2", Harness.Text("RTForgePanel/forgeLevel"));
 		Assert.Equal(400, Data.GetCoin());
 		Assert.Equal(0, Data.GetGem());
 
@@ -253,7 +248,7 @@ public class GuildTests
 		Assert.Equal(1, Data.getPotionNum(potion));
 		Assert.Equal(101000 - price, Data.GetCoin());
 		Assert.True(Data.getGood(4).isSold);
-		Assert.Equal(SDGameManager.T("Sold"), Text("storeItem4/buyPriceText"));
+		Assert.Equal(SDGameManager.T("Sold"), Harness.Text("storeItem4/buyPriceText"));
 
 		Assert.Contains(SDGameManager.T("DiamondNotEnough"), Harness.Type("tap RTStorePanel refreshByGemBtnTapped", "screen"));
 		Data.ChangeGem(10);
@@ -290,7 +285,7 @@ public class GuildTests
 		Assert.Contains(SDGameManager.T("CoinsNotReady"), Harness.Type("tap job1 collectBtnTapped", "screen"));
 
 		Harness.Type("wait 41");
-		Assert.Equal(SDGameManager.T("Capacity") + ":6/50", Text("job1/capacityText"));
+		Assert.Equal(SDGameManager.T("Capacity") + ":6/50", Harness.Text("job1/capacityText"));
 		Harness.Type("tap job1 collectBtnTapped");
 		Assert.Equal(786, Data.GetCoin());
 		Harness.Type("tap job1 upgradeBtnTapped");

@@ -35,6 +35,22 @@ public static class Harness
 		Player.Start();
 	}
 
+	// A new player who names the kingdom and starts (setup runs before the start button), then
+	// watches the opening story and arrives at HomeScene.
+	public static void NewPlayerAtHome(Action setup = null)
+	{
+		NewGame();
+		Type("type inputField Arthur", "tap confirmNameBtn", "wait 2");
+		if (setup != null) setup();
+		Type("tap buttonStart", "wait 13");
+	}
+
+	// The text of the active object at that path.
+	public static string Text(string path)
+	{
+		return Player.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
 	// Types the lines at the player and returns what it printed.
 	public static string Type(params string[] lines)
 	{

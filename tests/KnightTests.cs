@@ -13,8 +13,7 @@ public class KnightTests
 	// A new player at HomeScene, with the league panel open.
 	static void League()
 	{
-		Harness.NewGame();
-		Harness.Type("type inputField Arthur", "tap confirmNameBtn", "wait 2", "tap buttonStart", "wait 13");
+		Harness.NewPlayerAtHome();
 		Harness.Type("tap SDHomeScene LeagueBtnTapped", "wait 1");
 	}
 
@@ -33,10 +32,6 @@ public class KnightTests
 		Harness.Restart();
 	}
 
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<Text>().text;
-	}
 
 	[Fact]
 	public void SeatAKnightAndBuySeatsInOrder()
@@ -45,7 +40,7 @@ public class KnightTests
 		int hash = Give(1);
 		Harness.Type("tap seat0", "wait 1", "tap SDHeroesSelect/item0", "wait 1");
 		Assert.Equal(hash, Data.GetHeroTeam()[0]);
-		Assert.Equal(SDGameManager.GetTranslation(Data.GetHeroDataByID(1001, 0).name), Text("seat0/nameText"));
+		Assert.Equal(SDGameManager.GetTranslation(Data.GetHeroDataByID(1001, 0).name), Harness.Text("seat0/nameText"));
 
 		Assert.Contains("UnlockPreFirst", Harness.Type("tap seat2/unlockBtn", "screen"));
 		Harness.Type("tap seat1/unlockBtn");
@@ -66,7 +61,7 @@ public class KnightTests
 		// In the tutorial a knight the player cannot pay for comes free.
 		Data.ChangeCoin(-Data.GetCoin());
 		Harness.Type("tap hireBtn", "wait 1", "tap hireItem0/employerBtn", "wait 1");
-		string name = Text("RTHeroInfo/heroName");
+		string name = Harness.Text("RTHeroInfo/heroName");
 		string screen = Harness.Type("tap RTHeroInfo hireBtnTapped", "screen");
 		Assert.Contains("YouGot " + name, screen);
 		Assert.Equal(0, Data.GetCoin());
@@ -129,7 +124,7 @@ public class KnightTests
 		Assert.Equal(0, Data.GetGem());
 		GDEHeroData five = Data.GetHeroOwned()[1];
 		Assert.Equal(5, Data.GetHeroDataByID(five.id, 0).starNum);
-		Assert.Equal(SDGameManager.T(five.name), Text("rareHeroInfoPanel/heroName"));
+		Assert.Equal(SDGameManager.T(five.name), Harness.Text("rareHeroInfoPanel/heroName"));
 
 		SaveAndRestart();
 		Assert.Equal(2, Data.GetHeroOwned().Count);
@@ -143,21 +138,21 @@ public class KnightTests
 		Give(1, 5000);
 		Give(2, 0, 2);
 		Harness.Type("tap knightBtn", "wait 1");
-		Assert.Equal("Knight1", Text("RTKnightManagePanel/item0/nameText"));
+		Assert.Equal("Knight1", Harness.Text("RTKnightManagePanel/item0/nameText"));
 		Harness.Type("tap sortByLevelBtn");
-		Assert.Equal("Knight2", Text("RTKnightManagePanel/item0/nameText"));
+		Assert.Equal("Knight2", Harness.Text("RTKnightManagePanel/item0/nameText"));
 		Harness.Type("tap sortByFightForceBtn");
-		Assert.Equal("Knight1", Text("RTKnightManagePanel/item0/nameText"));
+		Assert.Equal("Knight1", Harness.Text("RTKnightManagePanel/item0/nameText"));
 
 		Harness.Type("tap RTKnightManagePanel/item1", "wait 1");
-		Assert.Equal("Knight2", Text("SDHeroDetail/nameText"));
-		Assert.Equal("LV.1", Text("SDHeroDetail/levelText"));
-		Assert.NotEqual("", Text("SDHeroDetail/hpText"));
+		Assert.Equal("Knight2", Harness.Text("SDHeroDetail/nameText"));
+		Assert.Equal("LV.1", Harness.Text("SDHeroDetail/levelText"));
+		Assert.NotEqual("", Harness.Text("SDHeroDetail/hpText"));
 		// Two stars: the first two skills.
 		Assert.NotNull(Player.Find("SDHeroDetail/skill1"));
 		Assert.Null(Player.Find("SDHeroDetail/skill2"));
 		Harness.Type("tap SDHeroDetail/skillPanel", "wait 1");
-		Assert.NotEqual("", Text("SDSkillDetailController/skillName0"));
+		Assert.NotEqual("", Harness.Text("SDSkillDetailController/skillName0"));
 	}
 
 	[Fact]
@@ -171,7 +166,7 @@ public class KnightTests
 		Harness.Type("tap SDEquipSelect/item0", "wait 1");
 		Assert.Equal(1011, Data.GetHeroEquipArmor(hash).equipId);
 		Assert.Empty(Data.GetAllUnequipArmors(false));
-		Assert.Equal(Data.getEquipNameTranslation("Copper Plate Armor"), Text("armorBtn/armorText"));
+		Assert.Equal(Data.getEquipNameTranslation("Copper Plate Armor"), Harness.Text("armorBtn/armorText"));
 
 		Harness.Type("tap armorBtn", "wait 1", "tap SDEquipSelect/removeBtn", "wait 1");
 		Assert.Equal(0, Data.GetHeroEquipArmor(hash).equipId);
@@ -198,7 +193,7 @@ public class KnightTests
 		int exp = Player.Find("trainItem0").GetComponent<RTSingleTrainItem>().itemTrainExp;
 		Harness.Type("tap startTrainBtn", "wait 10");
 		Assert.Equal(exp, Data.GetHeroOwnedByHashcode(trained).exp);
-		Assert.Equal(Data.getLevelByExp(exp), int.Parse(Text("RTTrainPanel/levelText").Split('/')[0].Replace("LV.", "")));
+		Assert.Equal(Data.getLevelByExp(exp), int.Parse(Harness.Text("RTTrainPanel/levelText").Split('/')[0].Replace("LV.", "")));
 		Assert.Equal(995, Data.GetCoin());
 		Assert.Null(Data.GetHeroOwned().FirstOrDefault(h => h.hashCode == consumed));
 

@@ -13,10 +13,7 @@ public class ProgressTests
 	// A new player at HomeScene; before the start, the given setup runs on the saved data.
 	static void Home(Action setup = null)
 	{
-		Harness.NewGame();
-		Harness.Type("type inputField Arthur", "tap confirmNameBtn", "wait 2");
-		if (setup != null) setup();
-		Harness.Type("tap buttonStart", "wait 13");
+		Harness.NewPlayerAtHome(setup);
 	}
 
 	[Fact]

@@ -14,9 +14,7 @@ public class ServiceTests
 	// A new player at HomeScene, past the tutorial (which hides the home buttons).
 	static void Home()
 	{
-		Harness.NewGame();
-		foreach (string tut in new[] { "tut_hire", "tut_start_game", "tut_deco" }) PlayerPrefs.SetInt(tut, 1);
-		Harness.Type("type inputField Arthur", "tap confirmNameBtn", "wait 2", "tap buttonStart", "wait 13");
+		Harness.NewPlayerAtHome(() => { foreach (string tut in new[] { "tut_hire", "tut_start_game", "tut_deco" }) PlayerPrefs.SetInt(tut, 1); });
 	}
 
 	// Runs frames until the screen shows the text: cloud answers come back on another thread.
@@ -31,10 +29,6 @@ public class ServiceTests
 		return screen;
 	}
 
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<Text>().text;
-	}
 
 	[Fact]
 	public void WatchedVideosPayTheirRewardAndATicketReplacesTheVideo()
@@ -104,7 +98,7 @@ public class ServiceTests
 			AndroidDevice.BillingPaid = false;
 		}
 		Assert.Equal(gem + 300, Data.GetGem());
-		Assert.Contains("CURR_TICKET_NUM" + (tickets + 300), Text("ticketContentText"));
+		Assert.Contains("CURR_TICKET_NUM" + (tickets + 300), Harness.Text("ticketContentText"));
 		Harness.Restart();
 		Assert.Equal(gem + 300, Data.GetGem());
 	}
@@ -131,7 +125,7 @@ public class ServiceTests
 		Assert.Equal(1, PlayerPrefs.GetInt("isSubscibe", 0));
 		Assert.NotNull(Player.Find("VIP_FLAG"));
 		Assert.Equal(2f, Game.goldRate);
-		Assert.Equal("Purchased", Text("doubleCoinStore/priceText"));
+		Assert.Equal("Purchased", Harness.Text("doubleCoinStore/priceText"));
 		Assert.False(Player.Find("doubleCoinStore/buyBtn").GetComponent<Button>().enabled);
 	}
 
@@ -166,7 +160,7 @@ public class ServiceTests
 		Data.ChangeGem(100 - Data.GetGem());
 		int coin = Data.GetCoin();
 		Harness.Type("tap inPurchaseStoreBtn", "wait 1");
-		Assert.Equal("X600.0K", Text("gem100ChangeCoinNum"));
+		Assert.Equal("X600.0K", Harness.Text("gem100ChangeCoinNum"));
 		Harness.Type("tap exchange100Btn");
 		Assert.Equal(0, Data.GetGem());
 		Assert.Equal(coin + 600000, Data.GetCoin());
@@ -207,7 +201,7 @@ public class ServiceTests
 		Assert.NotNull(Player.Find("loginBtn"));
 		Assert.Contains("NOT_LOGIN", Harness.Type("tap downloadBtn", "screen"));
 		Harness.Type("tap ConfirmBtn", "tap loginBtn");
-		Assert.Equal("local-player", Text("accountText"));
+		Assert.Equal("local-player", Harness.Text("accountText"));
 	}
 
 	[Fact]
@@ -232,9 +226,9 @@ public class ServiceTests
 	{
 		Home();
 		Harness.Type("tap settingBtn", "wait 1");
-		Assert.Equal("ON", Text("RTAndroidPush/stateText"));
+		Assert.Equal("ON", Harness.Text("RTAndroidPush/stateText"));
 		Harness.Type("tap pushBtn", "tap RTPushManager OnApplicationPause true");
-		Assert.Equal("OFF", Text("RTAndroidPush/stateText"));
+		Assert.Equal("OFF", Harness.Text("RTAndroidPush/stateText"));
 		Assert.Equal(0, PlayerPrefs.GetInt("PushNoti10", 0));
 
 		Harness.Type("tap pushBtn", "tap RTPushManager OnApplicationPause true", "tap RTPushManager OnApplicationPause true");
@@ -249,12 +243,12 @@ public class ServiceTests
 		AndroidDevice.RedeemCodes.Add("KNIGHTS100");
 		int gem = Data.GetGem();
 		Harness.Type("tap settingBtn", "wait 1", "tap redeemBtn", "wait 1", "type redeemInput WRONG", "tap confirmRedeemBtn", "wait 1");
-		Assert.Equal("兑换失败", Text("redeemText"));
+		Assert.Equal("兑换失败", Harness.Text("redeemText"));
 		Harness.Type("type redeemInput KNIGHTS100", "tap confirmRedeemBtn", "wait 1");
-		Assert.Equal("兑换成功", Text("redeemText"));
+		Assert.Equal("兑换成功", Harness.Text("redeemText"));
 		Assert.Equal(gem + 100, Data.GetGem());
 		Harness.Type("tap ConfirmBtn", "tap confirmRedeemBtn", "wait 1");
-		Assert.Equal("该兑换码已经兑换过", Text("redeemText"));
+		Assert.Equal("该兑换码已经兑换过", Harness.Text("redeemText"));
 		Harness.Restart();
 		Assert.Equal(gem + 100, Data.GetGem());
 	}
