@@ -44,6 +44,26 @@ public static class Builder
 		foreach (GameObject root in roots) root.SetActive(true);
 	}
 
+	// n objects holding component T (Transform: plain objects), named prefix0.., under parent.
+	public static T[] Array<T>(int n, string prefix, Transform parent, bool active = true) where T : Component
+	{
+		T[] result = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject go = Object(prefix + i, parent, active);
+			result[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+		}
+		return result;
+	}
+
+	// A scroll view with its content.
+	public static ScrollRect Scroll(Transform parent)
+	{
+		ScrollRect scroll = Add<ScrollRect>("scrollRect", parent);
+		scroll.content = Add<RectTransform>("content", scroll.transform);
+		return scroll;
+	}
+
 	// The one component of type T under root, active or not (null if none).
 	public static T Find<T>(GameObject root) where T : Component
 	{
@@ -91,7 +111,7 @@ public static class Builder
 						&& (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
 					{
 						// Unity's serialisation gives a list or array field an empty one.
-						f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+						f.SetValue(c, f.FieldType.IsArray ? System.Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 						continue;
 					}
 					if (!IsPlain(f)) continue;

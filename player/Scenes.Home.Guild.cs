@@ -14,14 +14,14 @@ public static partial class Scenes
 		// Buildings.
 		RTDecorationPanel deco = Builder.Add<RTDecorationPanel>("RTDecorationPanel", canvas, false);
 		deco.redDotController = Builder.Add<RTBasicRedDotController>("redDotController", deco.transform);
-		deco.upgradeImgs = GuildArray<Transform>(10, "upgradeImg", deco.transform, false);
+		deco.upgradeImgs = Builder.Array<Transform>(10, "upgradeImg", deco.transform, false);
 		Button("closeBtn", deco.transform, deco.closeBtnTapped);
 
 		// Bag: a page of forty slots in ten rows of four; a locked row offers its unlock.
 		RTBagPanel bag = Builder.Add<RTBagPanel>("RTBagPanel", canvas, false);
 		bag.gameObject.AddComponent<Canvas>();
 		bag.numText = Builder.Add<Text>("numText", bag.transform);
-		bag.scrollRect = GuildScroll(bag.transform);
+		bag.scrollRect = Builder.Scroll(bag.transform);
 		RTPageController page = Builder.Add<RTPageController>("RTPageController", bag.scrollRect.content);
 		bag.pageController = page;
 		page.scrollRect = bag.scrollRect;
@@ -30,7 +30,7 @@ public static partial class Scenes
 		{
 			RTSingleBagGroup group = Builder.Add<RTSingleBagGroup>("bagGroup" + g, page.transform);
 			group.unlockBtn = Button("unlockBtn", group.transform, group.unlockBtnTapped).transform;
-			group.bgImages = GuildArray<Image>(4, "bgImage", group.transform, true);
+			group.bgImages = Builder.Array<Image>(4, "bgImage", group.transform, true);
 			for (int i = g * 4; i < g * 4 + 4; i++)
 			{
 				RTSingleBagItem item = Builder.Add<RTSingleBagItem>("bagItem" + i, group.transform);
@@ -141,13 +141,13 @@ public static partial class Scenes
 
 		// Jobs: six kinds of work that fill with gold over time.
 		RTJobsPanel jobs = Builder.Add<RTJobsPanel>("RTJobsPanel", canvas, false);
-		jobs.scrollRect = GuildScroll(jobs.transform);
+		jobs.scrollRect = Builder.Scroll(jobs.transform);
 		jobs.jobs = new RTSingleJob[6];
 		for (int i = 0; i < 6; i++)
 		{
 			RTSingleJob job = Builder.Add<RTSingleJob>("job" + (i + 1), jobs.scrollRect.content);
 			job.jobsType = (SDConstants.JobsType)i;
-			job.coinImgs = GuildArray<Transform>(3, "coinImg", job.transform, true);
+			job.coinImgs = Builder.Array<Transform>(3, "coinImg", job.transform, true);
 			foreach (Transform coin in job.coinImgs) coin.gameObject.AddComponent<CanvasGroup>();
 			job.upgradeImage = Builder.Object("upgradeImage", job.transform, false).transform;
 			job.redDotController = Builder.Add<RTRedDotSingleJob>("redDotController", job.transform);
@@ -160,7 +160,7 @@ public static partial class Scenes
 		// Mines: three mines and the exchange of their output for materials. Only the knight picker
 		// reaches this panel (SDHeroesSelect.dispatchPanel); no button of the scene opens it.
 		RTDispatchPanel mines = Builder.Add<RTDispatchPanel>("RTDispatchPanel", canvas, false);
-		mines.scrollRect = GuildScroll(mines.transform);
+		mines.scrollRect = Builder.Scroll(mines.transform);
 		mines.redDotController = Builder.Add<RTBasicRedDotController>("redDotController", mines.transform);
 		mines.redDotExchangeController = Builder.Add<RTBasicRedDotController>("redDotExchangeController", mines.transform);
 		RTDispatchMission[] missions = new RTDispatchMission[3];
@@ -243,26 +243,6 @@ public static partial class Scenes
 			if (league.bagPanel == null) league.bagPanel = bag.transform;
 			if (league.congressPanel == null) league.congressPanel = congress.transform;
 		}
-	}
-
-	// n objects of component T (Transform: plain objects) named prefix0.., under parent.
-	static T[] GuildArray<T>(int n, string prefix, Transform parent, bool active) where T : Component
-	{
-		T[] result = new T[n];
-		for (int i = 0; i < n; i++)
-		{
-			GameObject go = Builder.Object(prefix + i, parent, active);
-			result[i] = typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
-		}
-		return result;
-	}
-
-	// A scroll view whose content the panel resets.
-	static ScrollRect GuildScroll(Transform parent)
-	{
-		ScrollRect scroll = Builder.Add<ScrollRect>("scrollRect", parent);
-		scroll.content = (RectTransform)Builder.Object("content", scroll.transform).AddComponent<RectTransform>();
-		return scroll;
 	}
 
 	// A button that plays a video ad through its own RTAdsController.

@@ -11,10 +11,10 @@ public static partial class Scenes
 	static partial void HomeKnights(Transform canvas)
 	{
 		SDSkillDetailController skillDetail = Builder.Add<SDSkillDetailController>("SDSkillDetailController", canvas, false);
-		skillDetail.skillImgs = KnightsArray<Image>(3, "skillImg", skillDetail.transform);
-		skillDetail.skillNameTexts = KnightsArray<Text>(3, "skillName", skillDetail.transform);
-		skillDetail.skillMpConsumeTexts = KnightsArray<Text>(3, "skillMp", skillDetail.transform);
-		skillDetail.skillTexts = KnightsArray<Text>(3, "skillText", skillDetail.transform);
+		skillDetail.skillImgs = Builder.Array<Image>(3, "skillImg", skillDetail.transform);
+		skillDetail.skillNameTexts = Builder.Array<Text>(3, "skillName", skillDetail.transform);
+		skillDetail.skillMpConsumeTexts = Builder.Array<Text>(3, "skillMp", skillDetail.transform);
+		skillDetail.skillTexts = Builder.Array<Text>(3, "skillText", skillDetail.transform);
 		Button("closeBtn", skillDetail.transform, skillDetail.closeBtnTapped);
 
 		// The knight picker, shared by the team, training, star-up and the bag's potions.
@@ -122,7 +122,7 @@ public static partial class Scenes
 		train.pageController = trainPage;
 		trainPage.trainPanel = train;
 		trainPage.heroesSelectPanel = heroesSelect.transform;
-		trainPage.scrollRect = KnightsScroll(trainPage.transform);
+		trainPage.scrollRect = Builder.Scroll(trainPage.transform);
 		trainPage.items = new RTSingleTrainItem[6];
 		for (int i = 0; i < 6; i++)
 		{
@@ -155,7 +155,7 @@ public static partial class Scenes
 
 		RTFieldPanel field = Builder.Add<RTFieldPanel>("RTFieldPanel", canvas, false);
 		field.rTStarUpPanel = starUp;
-		field.scrollRect = KnightsScroll(field.transform);
+		field.scrollRect = Builder.Scroll(field.transform);
 		Button("altarBtn", field.transform, field.altarBtnTapped);
 		Button("goldMineBtn", field.transform, field.GoldMineBtnTapped);
 		Button("mountainBtn", field.transform, field.MountainBtnTapped);
@@ -170,26 +170,11 @@ public static partial class Scenes
 		heroesSelect.starUpPanel = starUp;
 	}
 
-	static T[] KnightsArray<T>(int count, string prefix, Transform parent) where T : Component
-	{
-		T[] array = new T[count];
-		for (int i = 0; i < count; i++) array[i] = Builder.Add<T>(prefix + i, parent);
-		return array;
-	}
-
-	// A scroll view with its content.
-	static ScrollRect KnightsScroll(Transform parent)
-	{
-		ScrollRect scroll = Builder.Add<ScrollRect>("scrollRect", parent);
-		scroll.content = (RectTransform)Builder.Object("content", scroll.transform).AddComponent<RectTransform>();
-		return scroll;
-	}
-
 	// A list of tiles (knights or gear), in rows of three: a page's worth of the longest list.
 	static SDPageController KnightsPage(Transform parent)
 	{
 		SDPageController page = Builder.Add<SDPageController>("SDPageController", parent);
-		page.scrollRect = KnightsScroll(page.transform);
+		page.scrollRect = Builder.Scroll(page.transform);
 		page.items = new SDSingleItem[Mathf.Max(SDConstants.equipNumPerPage, SDConstants.roundTableHeroesNumPerPage)];
 		Transform row = null;
 		for (int i = 0; i < page.items.Length; i++)
@@ -206,7 +191,7 @@ public static partial class Scenes
 	static SDSkillPanelController KnightsSkills(Transform parent, SDSkillDetailController detail)
 	{
 		SDSkillPanelController skills = Builder.Add<SDSkillPanelController>("skillPanel", parent);
-		skills.skillImgs = KnightsArray<Image>(3, "skill", skills.transform);
+		skills.skillImgs = Builder.Array<Image>(3, "skill", skills.transform);
 		skills.skillNames = new string[3];
 		skills.skillIds = new int[3];
 		skills.skillDetailController = detail;

@@ -14,7 +14,7 @@ public static partial class Scenes
 
 		// Goals: one row per target the player holds.
 		RTTargetPanel target = Builder.Add<RTTargetPanel>("RTTargetPanel", canvas, false);
-		target.scrollRect = ProgressScroll(target.transform);
+		target.scrollRect = Builder.Scroll(target.transform);
 		target.targetParent = target.scrollRect.content;
 		Button("closeBtn", target.transform, target.closeBtnTapped);
 		target.singleTargetPrefab = Builder.Prefab(() => {
@@ -27,7 +27,7 @@ public static partial class Scenes
 
 		// Achievements: one row per achievement, its claim button on the row.
 		RTAchievementPanel achieve = Builder.Add<RTAchievementPanel>("RTAchievementPanel", canvas, false);
-		achieve.scrollRect = ProgressScroll(achieve.transform);
+		achieve.scrollRect = Builder.Scroll(achieve.transform);
 		achieve.achieveParent = achieve.scrollRect.content;
 		Button("closeBtn", achieve.transform, achieve.closeBtnTapped);
 		achieve.singleAchievePrefab = Builder.Prefab(() => {
@@ -129,13 +129,5 @@ public static partial class Scenes
 		// The help is shown while the settings panel hides, so it sits beside it.
 		setting.introPanel = Builder.Object("introPanel", canvas, false).transform;
 		Button("introCloseBtn", setting.introPanel, setting.introCloseBtnTapped);
-	}
-
-	// A scroll view with its content, the parent of a panel's list rows.
-	static ScrollRect ProgressScroll(Transform panel)
-	{
-		ScrollRect scroll = Builder.Add<ScrollRect>("scrollRect", panel);
-		scroll.content = Builder.Add<RectTransform>("content", scroll.transform);
-		return scroll;
 	}
 }
