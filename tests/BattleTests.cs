@@ -73,6 +73,7 @@ public class BattleTests
 	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsAndGoHome()
 	{
 		SDDataManager dm = Home(0, 1);
+		Random.InitState(1);	// the fight's rolls are fixed, so the run ends with the knight fallen
 		SDBattleManager bm = Fight(1);
 		PlayUntilFinished(bm);
 

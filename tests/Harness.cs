@@ -24,6 +24,7 @@ public static class Harness
 		if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
 		Directory.CreateDirectory(DataDir);
 		Engine.Reset();
+		UnityEngine.Random.InitState(0);	// each test's rolls are the same on every run
 		Player.Start();
 	}
 
