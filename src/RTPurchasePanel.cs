@@ -200,7 +200,7 @@ public class RTPurchasePanel : MonoBehaviour
         {
             if (actionType == SLPopoutController.PopoutWindowAlertActionType.OnConfirm)
             {
-                purchaser.BuyProductID(SDConstants.product_7);
+                this.purchaseVipSuccess();
             }
         }, "Windows/PopoutVipStorePurchaseConfirmCon");
     }

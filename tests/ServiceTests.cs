@@ -1,5 +1,6 @@
 // Services: rewarded videos and ad tickets, interstitials, in-app purchases (billing unpaid unless a
 // test pays), gems for coins, cloud save and autosave, push reminders, redeem codes (HomeScene).
+using System;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -104,27 +105,26 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void VipAndDoubleCoinsAreGrantedOnlyWhenPaid()
+	public void VipOnConfirmAndDoubleCoinsOnlyWhenPaid()
 	{
 		Home();
 		Data.SetMaxPassLevel(20);
 		Harness.Type("wait 3", "tap inPurchaseStoreBtn", "wait 1", "tap VIPBtn", "tap ConfirmBtn", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("isSubscibe", 0));
+		Assert.NotNull(Player.Find("VIP_FLAG"));
+		Assert.Equal(2f, Game.goldRate);
 		Harness.Type("tap doubleCoinBtn", "wait 1", "tap doubleCoinStore/buyBtn", "wait 1");
-		Assert.Equal(0, PlayerPrefs.GetInt("isSubscibe", 0));
 		Assert.False(PlayerPrefs.HasKey("doubleCoinStartTime"));
 
 		AndroidDevice.BillingPaid = true;
 		try
 		{
-			Harness.Type("tap VIPBtn", "tap ConfirmBtn", "wait 1", "tap doubleCoinStore/buyBtn", "wait 1");
+			Harness.Type("tap doubleCoinStore/buyBtn", "wait 1");
 		}
 		finally
 		{
 			AndroidDevice.BillingPaid = false;
 		}
-		Assert.Equal(1, PlayerPrefs.GetInt("isSubscibe", 0));
-		Assert.NotNull(Player.Find("VIP_FLAG"));
-		Assert.Equal(2f, Game.goldRate);
 		Assert.Equal("Purchased", Harness.Text("doubleCoinStore/priceText"));
 		Assert.False(Player.Find("doubleCoinStore/buyBtn").GetComponent<Button>().enabled);
 	}
@@ -239,8 +239,8 @@ public class ServiceTests
 	[Fact]
 	public void RedeemACodeOnce()
 	{
+		Environment.SetEnvironmentVariable("GAME_REDEEM_CODES", "KNIGHTS100");
 		Home();
-		AndroidDevice.RedeemCodes.Add("KNIGHTS100");
 		int gem = Data.GetGem();
 		Harness.Type("tap settingBtn", "wait 1", "tap redeemBtn", "wait 1", "type redeemInput WRONG", "tap confirmRedeemBtn", "wait 1");
 		Assert.Equal("兑换失败", Harness.Text("redeemText"));
@@ -251,5 +251,7 @@ public class ServiceTests
 		Assert.Equal("该兑换码已经兑换过", Harness.Text("redeemText"));
 		Harness.Restart();
 		Assert.Equal(gem + 100, Data.GetGem());
+		Harness.Type("wait 2", "tap buttonStart", "wait 3", "tap settingBtn", "wait 1", "tap redeemBtn", "wait 1", "type redeemInput KNIGHTS100", "tap confirmRedeemBtn", "wait 1");
+		Assert.Equal("该兑换码已经兑换过", Harness.Text("redeemText"));
 	}
 }

@@ -2,6 +2,7 @@
 // (the last three sent on the next frame to the scene object that receives them, as the phone's UnitySendMessage would).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -11,10 +12,11 @@ namespace UnityEngine
 		// Billing answers unpaid unless a test sets this.
 		public static bool BillingPaid = false;
 
-		// Codes the redeem service accepts, each once; a run or test may add to it.
-		public static readonly List<string> RedeemCodes = new List<string>();
+		// Codes the redeem service accepts, each once: the setting GAME_REDEEM_CODES, comma-separated (none by default).
+		static List<string> RedeemCodes => new List<string>((Environment.GetEnvironmentVariable("GAME_REDEEM_CODES") ?? "").Split(','));
 
-		static readonly List<string> redeemedCodes = new List<string>();
+		// The codes already redeemed, kept in the data folder.
+		static string RedeemedPath => Path.Combine(Application.persistentDataPath, "redeemed.txt");
 		static readonly List<Action> answers = new List<Action>();
 
 		// Answers a call: a plain value for a query (systemLanguage), else null and, where the game waits for it, a message later.
@@ -34,11 +36,11 @@ namespace UnityEngine
 					break;
 				case "checkRedeem":
 					string code = "" + args[1];
-					if (redeemedCodes.Contains(code))
+					if (File.Exists(RedeemedPath) && Array.IndexOf(File.ReadAllLines(RedeemedPath), code) >= 0)
 						Answer("CheckRedeemFailWithResultCode", "2");
-					else if (RedeemCodes.Contains(code))
+					else if (code != "" && RedeemCodes.Contains(code))
 					{
-						redeemedCodes.Add(code);
+						File.AppendAllLines(RedeemedPath, new[] { code });
 						Answer("CheckRedeemSuccess", code);
 					}
 					else
