@@ -5419,6 +5419,17 @@ public class SDDataManager : PersistentSingleton<SDDataManager> {
 		}
 	}
 
+	// days since the subscriber's last weekly reward
+	public int GetDaysSinceLastWeeklyReward(){
+		DateTime lastRewardTime = getMyCurrTime();
+		DateTime.TryParseExact (PlayerPrefs.GetString ("lastSubscribedWeeklyRewardTime", "19700101"), "yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out lastRewardTime);
+		return getMyCurrTime().Subtract (lastRewardTime).Days;
+	}
+
+	public void SaveSubscribedWeeklyRewardTime(){
+		PlayerPrefs.SetString ("lastSubscribedWeeklyRewardTime", getMyCurrTime().ToString("yyyyMMdd"));
+	}
+
 	public string GetLedouAdsUnitByType(SDConstants.AdsRewardType type){
 		// Unknown types fall back to the standby unit name.
 		string result = "YOUR_ADS_UNIT_ID_STANDBY";

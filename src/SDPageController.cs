@@ -192,6 +192,21 @@ public class SDPageController : MonoBehaviour {
 
 
 
+	// 分享
+	public void showHeroesToShare () {
+		List<GDEHeroData> listHeroes = SDDataManager.Instance.GetHeroOwned ();
+		itemsCount = listHeroes.Count;
+		for (int i = 0; i < SDConstants.roundTableHeroesNumPerPage; i++) {
+			if (i < itemsCount) {
+				items [i].gameObject.SetActive (true);
+				items [i].InitKnight (listHeroes [i]);
+			} else {
+				items [i].gameObject.SetActive (false);
+			}
+		}
+		scrollRect.content.sizeDelta = new Vector2 (scrollRect.content.sizeDelta.x, singleKnightHeight * (itemsCount / 3 + 1));
+	}
+
 	// 有武将使用药水
 	public void showHeroesToUsePotion () {
 		List<GDEHeroData> listHeroes = SDDataManager.Instance.GetHeroOwned ();
