@@ -15,6 +15,10 @@ public static partial class Scenes
 		RTDecorationPanel deco = Builder.Add<RTDecorationPanel>("RTDecorationPanel", canvas, false);
 		deco.redDotController = Builder.Add<RTBasicRedDotController>("redDotController", deco.transform);
 		deco.upgradeImgs = Builder.Array<Transform>(10, "upgradeImg", deco.transform, false);
+		UnityAction[] decoUpgrades = { deco.wallUpgradeBtnTapped, deco.gardenUpgradeBtnTapped, deco.congressHallUpgradeBtnTapped,
+			deco.knightResidenceUpgradeBtnTapped, deco.knightRestaurantUpgradeBtnTapped, deco.altarUpgradeBtnTapped, deco.stableUpgradeBtnTapped,
+			deco.utilityRoomUpgradeBtnTapped, deco.mageHallUpgradeBtnTapped, deco.theaterUpgradeBtnTapped };
+		foreach (UnityAction upgrade in decoUpgrades) Button(upgrade.Method.Name.Replace("Tapped", ""), deco.transform, upgrade);
 		Button("closeBtn", deco.transform, deco.closeBtnTapped);
 
 		// Bag: a page of forty slots in ten rows of four; a locked row offers its unlock.

@@ -43,13 +43,13 @@ public class GuildTests
 		Data.ChangeCoin(9000);
 		int hireCap = Data.getMaxKnightHireNum();
 		Harness.Type("tap SDHomeScene LeagueBtnTapped", "wait 1", "tap RTLeague upgradeBtnTapped", "wait 1");
-		Harness.Type("tap RTDecorationPanel wallUpgradeBtnTapped");
+		Harness.Type("tap wallUpgradeBtn");
 		Assert.Equal(SDGameManager.T("LV.") + "1/30", Harness.Text("wallLvText"));
-		Assert.Contains(string.Format(SDGameManager.T("UpgradeGuildFirst"), 2), Harness.Type("tap RTDecorationPanel wallUpgradeBtnTapped", "screen"));
+		Assert.Contains(string.Format(SDGameManager.T("UpgradeGuildFirst"), 2), Harness.Type("tap wallUpgradeBtn", "screen"));
 
 		foreach (string building in new[] { "garden", "congressHall", "knightResidence", "knightRestaurant", "altar", "stable", "utilityRoom", "mageHall" })
 		{
-			Harness.Type("tap RTDecorationPanel " + building + "UpgradeBtnTapped");
+			Harness.Type("tap " + building + "UpgradeBtn");
 		}
 		Assert.Equal(3, Data.getMainCastleLevel());
 		Assert.Equal(SDGameManager.T("LV.") + "3/30", Harness.Text("RTDecorationPanel/mainCastleLvText"));
@@ -57,7 +57,7 @@ public class GuildTests
 		Assert.Equal(10000 - 900, Data.GetCoin());
 
 		Data.ChangeCoin(-Data.GetCoin());
-		Assert.Contains(SDGameManager.T("CoinsNotEnough"), Harness.Type("tap RTDecorationPanel wallUpgradeBtnTapped", "screen"));
+		Assert.Contains(SDGameManager.T("CoinsNotEnough"), Harness.Type("tap wallUpgradeBtn", "screen"));
 		Assert.Equal(1, Data.getDecoWallLv());
 		Harness.Type("tap RTDecorationPanel closeBtnTapped");
 		Assert.Equal(SDGameManager.T("Guild") + ":" + SDGameManager.T("LV.") + 3, Harness.Text("SDHomeScene/mainCastleLvText"));
