@@ -105,6 +105,11 @@ public static partial class Scenes
 		Button("autoBattleBtn", ui.transform, ui.autoBattleBtnTapped);
 		Button("speedBtn", ui.transform, ui.speedBtnTapped);
 
+		// The top bar's settings: the battle pauses while they are open; back home leaves the fight.
+		SLPlayerInfoController info = Builder.Add<SLPlayerInfoController>("SLPlayerInfoController", t);
+		info.settingPanel = SettingPanel(t).transform;
+		Button("settingBtn", info.transform, info.settingBtnTapped);
+
 		// The turn-order bar: portraits move from the start places to endPos.
 		bar.startPosTop = Builder.Object("startPosTop", bar.transform).transform;
 		bar.startPosTop.localPosition = new Vector3(-10, 10, 0);

@@ -108,26 +108,6 @@ public static partial class Scenes
 		upgrade.priceText = Builder.Add<Text>("priceText", upgrade.relicDetail);
 		Button("upgradeBtn", upgrade.relicDetail, upgrade.upgradeBtnTapped);
 
-		// Settings: music and sound, help, player info with the kingdom name, back home (battle only).
-		RTSettingPanel setting = Builder.Add<RTSettingPanel>("RTSettingPanel", canvas, false);
-		Button music = Button("musicBtn", setting.transform, setting.musicBtnTapped);
-		setting.musicImage = music.gameObject.AddComponent<Image>();
-		Button sound = Button("soundBtn", setting.transform, setting.soundEffectBtnTapped);
-		setting.soundImage = sound.gameObject.AddComponent<Image>();
-		setting.backHomeBtn = Button("backHomeBtn", setting.transform, setting.backHomeBtnTapped).transform;
-		Button("introBtn", setting.transform, setting.introBtnTapped);
-		Button("playerInfoBtn", setting.transform, setting.showPlayerInfoPanel);
-		Button("closeBtn", setting.transform, setting.closeBtnTapped);
-		setting.kingdomNamePart1 = Builder.Add<Text>("kingdomNamePart1", setting.transform);
-		setting.kingdomNamePart2 = Builder.Add<Text>("kingdomNamePart2", setting.transform);
-		setting.playerInfoPanel = Builder.Object("playerInfoPanel", setting.transform, false).transform;
-		setting.playerInfoText = Builder.Add<Text>("playerInfoText", setting.playerInfoPanel);
-		setting.playerInfoText2 = Builder.Add<Text>("playerInfoText2", setting.playerInfoPanel);
-		setting.kingdomNameInfo1 = Builder.Add<Text>("kingdomNameInfo1", setting.playerInfoPanel);
-		setting.kingdomNameInfo2 = Builder.Add<Text>("kingdomNameInfo2", setting.playerInfoPanel);
-		Button("hidePlayerInfoBtn", setting.playerInfoPanel, setting.hidePlayerInfoPanel);
-		// The help is shown while the settings panel hides, so it sits beside it.
-		setting.introPanel = Builder.Object("introPanel", canvas, false).transform;
-		Button("introCloseBtn", setting.introPanel, setting.introCloseBtnTapped);
+		SettingPanel(canvas);
 	}
 }

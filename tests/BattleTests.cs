@@ -67,6 +67,8 @@ public class BattleTests
 		Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
 		Assert.Equal(1, SDGameManager.Instance.currentLevel);
 		Assert.Contains("HERO1000", Harness.Screen());
+		Harness.Type("tap settingBtn", "wait 1", "tap backHomeBtn", "tap ConfirmBtn", "wait 3");
+		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
