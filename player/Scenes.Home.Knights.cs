@@ -108,7 +108,7 @@ public static partial class Scenes
 		Button("closeBtn", hireInfo.transform, hireInfo.closeBtnTapped);
 		hire.knightInfoPanel = hireInfo.transform;
 		hire.freeRefreshBtn = Button("freeRefreshBtn", hire.transform, hire.freeRefreshKnightsBtnTapped).transform;
-		hire.adsRefreshBtn = Button("adsRefreshBtn", hire.transform, () => Object.FindObjectOfType<RTAdsController>().watchAdsForKnightsRefresh()).transform;
+		hire.adsRefreshBtn = GuildAdButton("adsRefreshBtn", hire.transform, a => a.watchAdsForKnightsRefresh).transform;
 		Button("gemRefreshBtn", hire.transform, hire.refreshByGemBtnTapped);
 		Button("rareKnightBtn", hire.transform, hire.showRareKnightHirePanel);
 		Button("knightInfoBtn", hire.transform, hire.knightInfoBtnTapped);

@@ -88,7 +88,10 @@ public class KnightTests
 		League();
 		Harness.Type("tap hireBtn", "wait 1", "tap freeRefreshBtn");
 		Assert.Null(Player.Find("freeRefreshBtn"));
-		Assert.NotNull(Player.Find("adsRefreshBtn"));
+		// In the tutorial (the home's ad button hidden) the ad refresh plays its video, then new employers.
+		int employer = Data.getEmployer(0).employerId;
+		Harness.Type("tap adsRefreshBtn", "wait 1");
+		Assert.NotEqual(employer, Data.getEmployer(0).employerId);
 		Assert.Equal(Data.getMyCurrTime().ToString("yyyyMMdd"), PlayerPrefs.GetString("employersRefreshTime", "").Substring(0, 8));
 
 		Data.ChangeGem(3);
