@@ -13,6 +13,11 @@ public static partial class Scenes
 	{
 		GameObject root = canvas.gameObject;
 
+		// The ads root first: its Start fetches the ad SDK that SDHomeScene.Start may show an interstitial with.
+		RTAdsInit ads = MainOne<RTAdsInit>(root, "RTAdsInit", true);
+		RTStorePanel store = Builder.Find<RTStorePanel>(root);
+		if (store != null) ads.equipBtn = store.getRandomEquipBtn;
+
 		// The home screen and its buttons.
 		SDHomeScene home = Builder.Add<SDHomeScene>("SDHomeScene", canvas);
 		home.levelSelectPanel = MainPanel<SDLevelSelect>(root);
@@ -92,9 +97,6 @@ public static partial class Scenes
 		RTPurchasePanel purchasePanel = Builder.Find<RTPurchasePanel>(root);
 		if (purchasePanel != null && purchasePanel.redDotController == null) purchasePanel.redDotController = giftDot;
 
-		RTAdsInit ads = MainOne<RTAdsInit>(root, "RTAdsInit", true);
-		RTStorePanel store = Builder.Find<RTStorePanel>(root);
-		if (store != null) ads.equipBtn = store.getRandomEquipBtn;
 		MainOne<RTHomeSkin>(root, "RTHomeSkin", true);
 
 		// The tutorial: the dialog layer, the guided popout and the steps between them.

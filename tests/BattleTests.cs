@@ -93,9 +93,12 @@ public class BattleTests
 		Assert.Equal(1000 + 2 * won, dm.GetCoin());
 		int materials = dm.playerData.materials.Sum(m => m.num);
 
+		// Past the tutorial, the ads explanation seen on an earlier visit: home shows the interstitial at once.
+		PlayerPrefs.SetInt("tut_deco", 1);
+		PlayerPrefs.SetInt("FirstTimeShowAdsExplain", 1);
 		Harness.Type("wait 61", "tap gameFailLayer/homeBtn", "wait 3");
 		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
-		Assert.True(SDGameManager.Instance.isShowInteAds);
+		Assert.False(SDGameManager.Instance.isShowInteAds);
 
 		Harness.Restart();
 		Assert.Equal(1000 + 2 * won, SDDataManager.Instance.GetCoin());
