@@ -181,6 +181,12 @@ public static partial class Scenes
 		{
 			if (i % 3 == 0) row = Builder.Object("row" + i / 3, page.scrollRect.content).transform;
 			SDSingleItem item = Builder.Add<SDSingleItem>("item" + i, row, false);
+			// The tile's texts sit under its knight panel, so an empty tile (the panel hidden) shows none.
+			item.knightPanel = Builder.Object("knightPanel", item.transform).transform;
+			item.nameText = Builder.Add<Text>("nameText", item.knightPanel);
+			item.levelText = Builder.Add<Text>("levelText", item.knightPanel);
+			item.numText = Builder.Add<Text>("numText", item.knightPanel);
+			item.fightForceText = Builder.Add<Text>("fightForceText", item.knightPanel);
 			item.gameObject.AddComponent<Button>().onClick.AddListener(item.BtnTapped);
 			page.items[i] = item;
 		}

@@ -122,6 +122,10 @@ public class SDSingleItem : MonoBehaviour {
 		}
 		RTKnightManagePanel knightManagePanel = GetComponentInParent<RTKnightManagePanel> ();
 		if (knightManagePanel != null) {
+			// An empty tile (its knight panel hidden) opens nothing.
+			if (!knightPanel.gameObject.activeSelf) {
+				return;
+			}
 			if (!knightManagePanel.heroDetail.gameObject.activeSelf) {
 				UIEffectManager.Instance.showAnimFadeIn (knightManagePanel.heroDetail);
 			}

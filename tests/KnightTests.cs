@@ -178,6 +178,10 @@ public class KnightTests
 		Harness.Type("tap armorBtn", "wait 1", "tap SDEquipSelect/item0", "wait 1", "tap fireBtn", "tap ConfirmBtn", "wait 1");
 		Assert.Empty(Data.GetHeroOwned());
 		Assert.Single(Data.GetAllUnequipArmors(false));
+		// The emptied tile shows no name, and a tap on it opens nothing.
+		Assert.Null(Player.Find("RTKnightManagePanel/item0/nameText"));
+		Assert.DoesNotContain("error", Harness.Type("tap RTKnightManagePanel/item0", "wait 1"));
+		Assert.Null(Player.Find("SDHeroDetail"));
 
 		SaveAndRestart();
 		Assert.Empty(Data.GetHeroOwned());
