@@ -108,7 +108,7 @@ public static partial class Scenes
 		Button("closeBtn", hireInfo.transform, hireInfo.closeBtnTapped);
 		hire.knightInfoPanel = hireInfo.transform;
 		hire.freeRefreshBtn = Button("freeRefreshBtn", hire.transform, hire.freeRefreshKnightsBtnTapped).transform;
-		hire.adsRefreshBtn = Button("adsRefreshBtn", hire.transform, () => Object.FindObjectOfType<RTAdsController>().watchAdsForKnightsRefresh()).transform;
+		hire.adsRefreshBtn = GuildAdButton("adsRefreshBtn", hire.transform, a => a.watchAdsForKnightsRefresh).transform;
 		Button("gemRefreshBtn", hire.transform, hire.refreshByGemBtnTapped);
 		Button("rareKnightBtn", hire.transform, hire.showRareKnightHirePanel);
 		Button("knightInfoBtn", hire.transform, hire.knightInfoBtnTapped);
@@ -181,6 +181,12 @@ public static partial class Scenes
 		{
 			if (i % 3 == 0) row = Builder.Object("row" + i / 3, page.scrollRect.content).transform;
 			SDSingleItem item = Builder.Add<SDSingleItem>("item" + i, row, false);
+			// The tile's texts sit under its knight panel, so an empty tile (the panel hidden) shows none.
+			item.knightPanel = Builder.Object("knightPanel", item.transform).transform;
+			item.nameText = Builder.Add<Text>("nameText", item.knightPanel);
+			item.levelText = Builder.Add<Text>("levelText", item.knightPanel);
+			item.numText = Builder.Add<Text>("numText", item.knightPanel);
+			item.fightForceText = Builder.Add<Text>("fightForceText", item.knightPanel);
 			item.gameObject.AddComponent<Button>().onClick.AddListener(item.BtnTapped);
 			page.items[i] = item;
 		}

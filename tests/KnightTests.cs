@@ -88,7 +88,10 @@ public class KnightTests
 		League();
 		Harness.Type("tap hireBtn", "wait 1", "tap freeRefreshBtn");
 		Assert.Null(Player.Find("freeRefreshBtn"));
-		Assert.NotNull(Player.Find("adsRefreshBtn"));
+		// In the tutorial (the home's ad button hidden) the ad refresh plays its video, then new employers.
+		int employer = Data.getEmployer(0).employerId;
+		Harness.Type("tap adsRefreshBtn", "wait 1");
+		Assert.NotEqual(employer, Data.getEmployer(0).employerId);
 		Assert.Equal(Data.getMyCurrTime().ToString("yyyyMMdd"), PlayerPrefs.GetString("employersRefreshTime", "").Substring(0, 8));
 
 		Data.ChangeGem(3);
@@ -175,6 +178,10 @@ public class KnightTests
 		Harness.Type("tap armorBtn", "wait 1", "tap SDEquipSelect/item0", "wait 1", "tap fireBtn", "tap ConfirmBtn", "wait 1");
 		Assert.Empty(Data.GetHeroOwned());
 		Assert.Single(Data.GetAllUnequipArmors(false));
+		// The emptied tile shows no name, and a tap on it opens nothing.
+		Assert.Null(Player.Find("RTKnightManagePanel/item0/nameText"));
+		Assert.DoesNotContain("error", Harness.Type("tap RTKnightManagePanel/item0", "wait 1"));
+		Assert.Null(Player.Find("SDHeroDetail"));
 
 		SaveAndRestart();
 		Assert.Empty(Data.GetHeroOwned());
