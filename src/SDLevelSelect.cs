@@ -4,8 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Floor select panel: one RTSingleLevelItem tile per block of ten floors (1-10, 11-20, ...). A
-/// block is open when its first floor is 1 or not above the best passed level.
+/// Floor select panel: one RTSingleLevelItem tile per block of ten floors the run can reach, as a
+/// tower drawn from the top (highest block first, 1-10 last). A block is open when its first floor
+/// is 1 or not above the best passed level.
 /// </summary>
 public class SDLevelSelect : MonoBehaviour
 {
@@ -18,19 +19,22 @@ public class SDLevelSelect : MonoBehaviour
 	public List<RTSingleLevelItem> levelItems = new List<RTSingleLevelItem>();
 
 	/// <summary>
-	/// The tiles are made once from levelItemPrefab and named "Level" + their first floor
-	/// (Level1, Level11, ...); each call refreshes their lock state.
+	/// The tiles are made once from levelItemPrefab, one per block up to the run's top floor
+	/// (min((dimension + 1) * 100, levelBlockNum * 10), as SDBattleManager.NextBattle ends a run),
+	/// and named "Level" + their first floor (..., Level11, Level1); each call refreshes their lock
+	/// state.
 	/// </summary>
 	public void initLevelSelect()
 	{
 		if (levelItems.Count == 0)
 		{
-			for (int i = 0; i < levelBlockNum; i++)
+			int blockNum = Mathf.Min((PersistentSingleton<SDDataManager>.Instance.GetDimension() + 1) * 10, levelBlockNum);
+			for (int i = 0; i < blockNum; i++)
 			{
 				Transform t = Instantiate(levelItemPrefab);
 				t.SetParent(levelItemParent);
 				t.localScale = Vector3.one;
-				t.name = "Level" + (i * 10 + 1);
+				t.name = "Level" + ((blockNum - 1 - i) * 10 + 1);
 				levelItems.Add(t.GetComponent<RTSingleLevelItem>());
 			}
 		}
@@ -38,7 +42,7 @@ public class SDLevelSelect : MonoBehaviour
 		for (int i = 0; i < levelItems.Count; i++)
 		{
 			RTSingleLevelItem item = levelItems[i];
-			item.startLv = i * 10 + 1;
+			item.startLv = (levelItems.Count - 1 - i) * 10 + 1;
 			item.isLevelLocked = item.startLv != 1 && item.startLv > maxPassLevel;
 			item.initSingleLevelItem();
 		}

@@ -1,6 +1,7 @@
 // The battle: the floor select, a fight to the end of the run (manual and auto), potions, the free
 // coin, the boss chest, revive, and the results with double coins, home and replay.
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameDataEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -52,9 +53,12 @@ public class BattleTests
 	public void FloorSelectRefusesLockedFloorsAndAnEmptyTeam()
 	{
 		Home(0);
+		// After a rebirth the run reaches floor 200: 20 blocks, highest first.
+		SDDataManager.Instance.SetDimension(1);
 		Harness.Type("tap SDHomeScene GameStartBtnTapped", "wait 1");
 		string screen = Harness.Screen();
-		Assert.Contains("Level1", screen);
+		string[] blocks = Regex.Matches(screen, @"Level\d+").Select(m => m.Value).ToArray();
+		Assert.Equal(Enumerable.Range(0, 20).Select(i => "Level" + (191 - 10 * i)), blocks);
 		Assert.Contains("11-20F", screen);
 
 		Assert.Contains("PassLevelFirst", Harness.Type("tap Level11", "screen"));
