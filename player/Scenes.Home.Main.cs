@@ -141,8 +141,8 @@ public static partial class Scenes
 		MainStep(steps.tut_hire_part2, "TUT_HIRE_4", hire != null ? hire.transform : null, () => hire.heroInfo.hireBtnTapped(), tuts.showDiaHirePart3);
 		MainStep(steps.tut_hire_part3, "TUT_HIRE_5", hire != null ? hire.transform : null, () => hire.closeBtnTapped());
 		MainStep(steps.tut_hire_part3, "TUT_HIRE_6", home.leaguePanel, () => league.closeBtnTapped(), tuts.showDiaStartGame);
-		// First fight: open the floor list, find floor 1, start it.
-		MainStep(steps.tut_start_game, "TUT_START_GAME_1", gameStartBtn, tuts.findLevel1Btn);
+		// First fight: seat the hired knight and open the floor list, find floor 1, start it.
+		MainStep(steps.tut_start_game, "TUT_START_GAME_1", gameStartBtn, () => SDDataManager.Instance.autoChooseKnightToBattle(), tuts.findLevel1Btn);
 		MainStep(steps.tut_start_game, "TUT_START_GAME_2", home.levelSelectPanel);
 		SLTutsManager.SLTut startGame = steps.tut_start_game;
 		MainStep(startGame, "TUT_START_GAME_3", null, () => {

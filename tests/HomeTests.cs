@@ -69,7 +69,7 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void TutorialHiresAKnightThenLeadsToTheFirstFight()
+	public void TutorialHiresAKnightThenItFightsFloor1()
 	{
 		NewPlayerHome();
 		Assert.Contains("content: dialogs_hire_part1", Harness.Screen());
@@ -86,6 +86,13 @@ public class HomeTests
 		Dialog(1);
 		Assert.Equal(1, PlayerPrefs.GetInt("tut_start_game", 0));
 		Assert.Contains("SDLevelSelect", Harness.Screen());
+		// The guide points at the floor list's tenth block, the lowest: floors 1-10.
+		Harness.Type("tap SLPopoutIntro", "wait 1", "tap SLPopoutIntro", "wait 6");
+		Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+		string screen = Harness.Screen();
+		Assert.Contains("levelText: 1F", screen);
+		Assert.Contains("HERO" + SDDataManager.Instance.GetHeroOwned()[0].hashCode, screen);
+		Assert.Contains("ENEMY", screen);
 	}
 
 	[Fact]
