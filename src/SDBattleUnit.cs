@@ -587,7 +587,8 @@ public class SDBattleUnit : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ends the acting unit's turn: the battle is won, or lost, or the action bar moves on.
+	/// Ends the acting unit's turn: the battle is lost (first, so a knight that dies killing the last
+	/// enemy ends the run), or won, or the action bar moves on.
 	/// </summary>
 	public void finishAction()
 	{
@@ -595,11 +596,15 @@ public class SDBattleUnit : MonoBehaviour
 		{
 			return;
 		}
+		if (_battleManager.checkGameLose())
+		{
+			return;
+		}
 		if (_battleManager.checkBattleSuccess())
 		{
 			_battleManager.BattleSuccess();
 		}
-		else if (!_battleManager.checkGameLose())
+		else
 		{
 			_battleManager.startActionBar(PersistentSingleton<SDGameManager>.Instance.currentLevel);
 		}

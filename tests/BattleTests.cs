@@ -105,6 +105,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AKnightThatFallsToItsOwnSkillWhileKillingTheLastEnemyLosesTheRun()
+	{
+		Home(0, 620001);	// a two-star vagrant: its Duel costs it a tenth of its max HP
+		SDBattleManager bm = Fight(1);
+		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
+		SDBattleUnit hero = bm.allHeroUnits[0], enemy = bm.remainingEnermyUnits[0];
+		hero._hpController.getDamaged(hero._hpController.CurrentHp - 1, false);
+		enemy._hpController.getDamaged(enemy._hpController.CurrentHp - 1, false);
+		Random.InitState(1);	// neither dodges
+		Harness.Type("tap Duel(Clone)", "click " + enemy.name, "wait 5");
+		Assert.True(enemy.isDead && hero.isDead);
+		Assert.True(SDGameManager.Instance.isGameFinished);
+		Assert.Equal(1, SDGameManager.Instance.currentLevel);
+		Assert.NotNull(Player.Find("gameFailLayer"));
+	}
+
+	[Fact]
 	public void AutoBattleWinsTheRunAtFloor100AndReplayStartsAgain()
 	{
 		SDDataManager dm = Home(50000, 80001, 280001, 380001);
