@@ -74,7 +74,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsAndGoHome()
+	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsReplayAndGoHome()
 	{
 		SDDataManager dm = Home(0, 1);
 		Random.InitState(1);	// the fight's rolls are fixed, so the run ends with the knight fallen
@@ -95,12 +95,25 @@ public class BattleTests
 		Assert.Equal(1000 + 2 * won, dm.GetCoin());
 		int materials = dm.playerData.materials.Sum(m => m.num);
 
+		// A replay's results count only the replayed run: its coins, doubled alone, and its drops.
+		int coins = dm.GetCoin();
+		Harness.Type("tap gameFailLayer/replayBtn", "wait 6");
+		PlayUntilFinished(Object.FindObjectOfType<SDBattleManager>());
+		Harness.Type("wait 2");
+		won = Coins("gameFailLayer");
+		Assert.Equal(coins + won, dm.GetCoin());
+		Assert.Equal(dm.playerData.materials.Sum(m => m.num) - materials, SDGameManager.Instance.dropMaterials.Sum());
+		Harness.Type("tap gameFailLayer/doubleCoinBtn", "wait 1");
+		coins += 2 * won;
+		Assert.Equal(coins, dm.GetCoin());
+		materials = dm.playerData.materials.Sum(m => m.num);
+
 		Harness.Type("wait 61", "tap gameFailLayer/homeBtn", "wait 3");
 		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
 		Assert.True(SDGameManager.Instance.isShowInteAds);
 
 		Harness.Restart();
-		Assert.Equal(1000 + 2 * won, SDDataManager.Instance.GetCoin());
+		Assert.Equal(coins, SDDataManager.Instance.GetCoin());
 		Assert.Equal(materials, SDDataManager.Instance.playerData.materials.Sum(m => m.num));
 	}
 
