@@ -1,6 +1,7 @@
 // The battle: the floor select, a fight to the end of the run (manual and auto), potions, the free
 // coin, the boss chest, revive, and the results with double coins, home and replay.
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameDataEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -52,9 +53,12 @@ public class BattleTests
 	public void FloorSelectRefusesLockedFloorsAndAnEmptyTeam()
 	{
 		Home(0);
+		// After a rebirth the run reaches floor 200: 20 blocks, highest first.
+		SDDataManager.Instance.SetDimension(1);
 		Harness.Type("tap SDHomeScene GameStartBtnTapped", "wait 1");
 		string screen = Harness.Screen();
-		Assert.Contains("Level1", screen);
+		string[] blocks = Regex.Matches(screen, @"Level\d+").Select(m => m.Value).ToArray();
+		Assert.Equal(Enumerable.Range(0, 20).Select(i => "Level" + (191 - 10 * i)), blocks);
 		Assert.Contains("11-20F", screen);
 
 		Assert.Contains("PassLevelFirst", Harness.Type("tap Level11", "screen"));
@@ -72,7 +76,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsAndGoHome()
+	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsReplayAndGoHome()
 	{
 		SDDataManager dm = Home(0, 1);
 		Random.InitState(1);	// the fight's rolls are fixed, so the run ends with the knight fallen
@@ -93,6 +97,19 @@ public class BattleTests
 		Assert.Equal(1000 + 2 * won, dm.GetCoin());
 		int materials = dm.playerData.materials.Sum(m => m.num);
 
+		// A replay's results count only the replayed run: its coins, doubled alone, and its drops.
+		int coins = dm.GetCoin();
+		Harness.Type("tap gameFailLayer/replayBtn", "wait 6");
+		PlayUntilFinished(Object.FindObjectOfType<SDBattleManager>());
+		Harness.Type("wait 2");
+		won = Coins("gameFailLayer");
+		Assert.Equal(coins + won, dm.GetCoin());
+		Assert.Equal(dm.playerData.materials.Sum(m => m.num) - materials, SDGameManager.Instance.dropMaterials.Sum());
+		Harness.Type("tap gameFailLayer/doubleCoinBtn", "wait 1");
+		coins += 2 * won;
+		Assert.Equal(coins, dm.GetCoin());
+		materials = dm.playerData.materials.Sum(m => m.num);
+
 		// Past the tutorial, the ads explanation seen on an earlier visit: home shows the interstitial at once.
 		PlayerPrefs.SetInt("tut_deco", 1);
 		PlayerPrefs.SetInt("FirstTimeShowAdsExplain", 1);
@@ -101,8 +118,25 @@ public class BattleTests
 		Assert.False(SDGameManager.Instance.isShowInteAds);
 
 		Harness.Restart();
-		Assert.Equal(1000 + 2 * won, SDDataManager.Instance.GetCoin());
+		Assert.Equal(coins, SDDataManager.Instance.GetCoin());
 		Assert.Equal(materials, SDDataManager.Instance.playerData.materials.Sum(m => m.num));
+	}
+
+	[Fact]
+	public void AKnightThatFallsToItsOwnSkillWhileKillingTheLastEnemyLosesTheRun()
+	{
+		Home(0, 620001);	// a two-star vagrant: its Duel costs it a tenth of its max HP
+		SDBattleManager bm = Fight(1);
+		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
+		SDBattleUnit hero = bm.allHeroUnits[0], enemy = bm.remainingEnermyUnits[0];
+		hero._hpController.getDamaged(hero._hpController.CurrentHp - 1, false);
+		enemy._hpController.getDamaged(enemy._hpController.CurrentHp - 1, false);
+		Random.InitState(1);	// neither dodges
+		Harness.Type("tap Duel(Clone)", "click " + enemy.name, "wait 5");
+		Assert.True(enemy.isDead && hero.isDead);
+		Assert.True(SDGameManager.Instance.isGameFinished);
+		Assert.Equal(1, SDGameManager.Instance.currentLevel);
+		Assert.NotNull(Player.Find("gameFailLayer"));
 	}
 
 	[Fact]
