@@ -8,9 +8,9 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad }
+	public enum Ease { Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad }
 
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum RotateMode { Fast, FastBeyond360 }
 
 	public enum ScrambleMode { None }
 

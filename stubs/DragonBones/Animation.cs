@@ -25,16 +25,6 @@ namespace DragonBones
 			get { return lastAnimationState != null ? lastAnimationState.name : null; }
 		}
 
-		public bool isPlaying
-		{
-			get { return lastAnimationState != null && lastAnimationState.isPlaying; }
-		}
-
-		public bool isCompleted
-		{
-			get { return lastAnimationState != null && lastAnimationState.isCompleted; }
-		}
-
 		// playTimes: 0 loops, n plays n times, -1 uses the animation's own setting (once here).
 		public AnimationState Play(string animationName = null, int playTimes = -1)
 		{
@@ -54,7 +44,6 @@ namespace DragonBones
 			playing.Remove(this);
 			lastAnimationState = new AnimationState(animationName, 1);
 			lastAnimationState.currentTime = progress * Length;
-			lastAnimationState.isPlaying = false;
 			return lastAnimationState;
 		}
 
@@ -73,8 +62,6 @@ namespace DragonBones
 				if (s.playTimes > 0 && s.currentTime >= Length * s.playTimes)
 				{
 					s.currentTime = Length * s.playTimes;
-					s.isPlaying = false;
-					s.isCompleted = true;
 					playing.Remove(a);
 				}
 			}
@@ -87,7 +74,6 @@ namespace DragonBones
 		{
 			this.name = name;
 			this.playTimes = playTimes;
-			isPlaying = true;
 		}
 
 		public string name { get; private set; }
@@ -95,10 +81,6 @@ namespace DragonBones
 		public int playTimes { get; private set; }
 
 		public float currentTime;
-
-		public bool isPlaying { get; internal set; }
-
-		public bool isCompleted { get; internal set; }
 
 		public bool resetToPose = true;
 	}

@@ -30,17 +30,13 @@ namespace DragonBones
 		{
 			Slot slot;
 			if (!slots.TryGetValue(name, out slot))
-				slots[name] = slot = new Slot(name);
+				slots[name] = slot = new Slot();
 			return slot;
 		}
 	}
 
 	public class Slot
 	{
-		public Slot(string name) { this.name = name; }
-
-		public string name { get; private set; }
-
 		public object display { get; set; }
 	}
 }

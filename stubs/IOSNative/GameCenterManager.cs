@@ -21,7 +21,5 @@ public class GK_Player
 
 public class ISN_Result
 {
-	public ISN_Result(bool succeeded) { IsSucceeded = succeeded; }
-
 	public bool IsSucceeded { get; private set; }
 }

@@ -3,8 +3,6 @@ namespace Spine
 {
 	public class Skeleton
 	{
-		public float r = 1f, g = 1f, b = 1f;
-
 		public float a { get; set; } = 1f;
 	}
 }

@@ -18,7 +18,7 @@ namespace Umeng
 
 	public class GA : Analytics
 	{
-		public enum PaySource { AppStore = 1, Alipay = 2, Paypal = 3 }
+		public enum PaySource { Paypal = 3 }
 
 		public static void Pay(double cash, PaySource source, double coin)
 		{

@@ -20,7 +20,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IUserProfile
 	{
-		string userName { get; }
 		string id { get; }
 	}
 
@@ -39,11 +38,6 @@ namespace UnityEngine.SocialPlatforms
 		public string id
 		{
 			get { return authenticated ? "local-player" : "0"; }
-		}
-
-		public string userName
-		{
-			get { return authenticated ? "Local Player" : ""; }
 		}
 
 		public void Authenticate(Action<bool> callback)

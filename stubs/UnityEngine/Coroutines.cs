@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine yield types (engine stand-in: Coroutine, WaitForSeconds, WaitForSecondsRealtime, WaitForEndOfFrame, WaitUntil/WaitWhile, AsyncOperation; the Engine's frame loop resumes them).
+// Stand-in for Unity's coroutine yield types (engine stand-in: Coroutine, WaitForSeconds, WaitForSecondsRealtime, WaitForEndOfFrame, WaitUntil, AsyncOperation; the Engine's frame loop resumes them).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,8 +12,6 @@ namespace UnityEngine
 		internal enum Wait { None, Frame, Seconds, Realtime, EndOfFrame, Custom, Child, Async }
 
 		internal readonly MonoBehaviour Owner;
-		internal readonly IEnumerator Root;
-		internal readonly string MethodName;
 		internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 		internal bool Done;
 		internal Wait WaitKind;
@@ -21,11 +19,9 @@ namespace UnityEngine
 		internal double WaitUntilTime;
 		internal object WaitOn;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Owner = owner;
-			Root = routine;
-			MethodName = methodName;
 			Stack.Push(routine);
 		}
 	}
@@ -37,7 +33,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -71,13 +66,6 @@ namespace UnityEngine
 		public override bool keepWaiting => !predicate();
 	}
 
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => predicate();
-	}
-
 	// A scene load started by SceneManager.LoadSceneAsync; the Engine loads the scene on the first
 	// frame at which allowSceneActivation is true.
 	public class AsyncOperation : YieldInstruction
@@ -86,7 +74,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		public event Action<AsyncOperation> completed;
 		internal void Complete() { isDone = true; progress = 1f; completed?.Invoke(this); }
 	}

@@ -139,7 +139,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject root in roots.ToArray()) if (!root.keepOnLoad) DestroyNow(root);
 			ActiveScene = name;
-			Time.levelLoadTime = Time.timeD;
 			build();
 		}
 
@@ -163,7 +162,6 @@ namespace UnityEngine
 		// ---- scene bookkeeping ----
 		internal static void AddRoot(GameObject go) { if (!go.isAsset && !go.destroyed && !roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
-		internal static int RootIndex(GameObject go) => roots.IndexOf(go);
 		internal static void Register(MonoBehaviour mb) { behaviours.Add(mb); }
 
 		internal static bool IsEngineBase(Type t) => t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour)
@@ -206,7 +204,6 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy(Object obj, float delay)
 		{
-			if (obj is GameObject go) go.pendingDestroy = true;
 			destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + delay));
 		}
 
@@ -285,7 +282,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), name, 0);
 			if (m == null) return;
 			object r = Invoke(m, mb, null);
-			if (r is IEnumerator routine && mb.gameObjectValue.IsLive) StartCoroutine(mb, routine, name);
+			if (r is IEnumerator routine && mb.gameObjectValue.IsLive) StartCoroutine(mb, routine);
 		}
 
 		static object Invoke(MethodInfo m, object target, object[] args)
@@ -343,8 +340,6 @@ namespace UnityEngine
 			invokes.RemoveAll(e => e.Gone);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Exists(e => !e.Gone && e.Owner == (object)mb && (method == null || e.Method == method));
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in invokes.ToArray())
@@ -358,9 +353,9 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine(owner, routine, methodName);
+			var co = new Coroutine(owner, routine);
 			coroutines.Add(co);
 			Step(co);
 			return co;

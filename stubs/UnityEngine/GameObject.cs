@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { RequireReceiver = 0 }
 
 	public sealed class GameObject : Object
 	{
@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool activeSelfValue = true;
 		internal bool isAsset;
 		internal bool keepOnLoad;
-		internal bool pendingDestroy;
 		Transform transformValue;
 
 		public GameObject() : this("New Game Object") { }
@@ -67,7 +66,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool CompareTag(string t) => tag == t;
 		public bool activeSelf => activeSelfValue;
 		public bool activeInHierarchy
 		{
@@ -112,15 +110,7 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 		public T[] GetComponents<T>() { var l = new List<T>(); Collect(this, typeof(T), l); return l.ToArray(); }
-		public Component[] GetComponents(Type type) { var l = new List<Component>(); Collect(this, type, l); return l.ToArray(); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); Collect(this, typeof(T), results); }
 
 		static void Collect<T>(GameObject go, Type type, List<T> into)
 		{
@@ -129,7 +119,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			var l = new List<Component>();
@@ -141,12 +130,6 @@ namespace UnityEngine
 		{
 			var l = new List<T>();
 			Walk(this, typeof(T), includeInactive, l, false);
-			return l.ToArray();
-		}
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			var l = new List<Component>();
-			Walk(this, type, includeInactive, l, false);
 			return l.ToArray();
 		}
 
@@ -164,7 +147,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-		public T GetComponentInParent<T>(bool includeInactive) => GetComponentInParent<T>();
 		public Component GetComponentInParent(Type type)
 		{
 			for (Transform t = transformValue; t != null; t = t.parentValue)
@@ -174,35 +156,9 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			var l = new List<T>();
-			for (Transform t = transformValue; t != null; t = t.parentValue)
-				if (includeInactive || t.gameObject.activeInHierarchy) Collect(t.gameObject, typeof(T), l);
-			return l.ToArray();
-		}
 
 		// ---- messages ----
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = transformValue; t != null; t = t.parentValue) any |= Engine.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
 		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
@@ -219,31 +175,6 @@ namespace UnityEngine
 		}
 
 		// ---- find ----
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject root in Engine.SceneRoots)
-			{
-				GameObject found = name.Contains("/") ? root.transform.FindPath(name) : FindActive(root, name);
-				if (found != null) return found;
-			}
-			return null;
-		}
-
-		static GameObject FindActive(GameObject go, string name)
-		{
-			if (!go.activeSelfValue) return null;
-			if (go.name == name) return go;
-			Transform t = go.transformValue;
-			for (int i = 0; i < t.childCount; i++)
-			{
-				GameObject f = FindActive(t.GetChild(i).gameObject, name);
-				if (f != null) return f;
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			var l = new List<GameObject>();

@@ -6,8 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextId;
@@ -16,8 +14,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get => objectName; set => objectName = value ?? ""; }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => id;
 
 		static bool IsNull(Object o) => (object)o == null || o.destroyed;
 
@@ -34,13 +30,6 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
-		public static Object Instantiate(Object original) => Clone(original, null, false);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
 
 		// Copies the tree, places it (under parent / at position), then runs Awake/OnEnable if it is active.
 		static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position = null, Quaternion? rotation = null)
@@ -181,8 +170,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -198,12 +185,5 @@ namespace UnityEngine
 			foreach (Object o in Engine.FindAll(type, false)) return o;
 			return null;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			var list = new List<T>();
-			foreach (Object o in Engine.FindAll(typeof(T), false)) list.Add((T)o);
-			return list.ToArray();
-		}
-		public static Object[] FindObjectsOfType(Type type) => new List<Object>(Engine.FindAll(type, false)).ToArray();
 	}
 }

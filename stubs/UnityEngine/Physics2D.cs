@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics and Camera (engine stand-in: colliders are axis-aligned boxes/circles; ray casts are point tests; triggers fire on overlap; the camera maps screen to world 1:1).
+// Stand-in for Unity's 2D physics and Camera (engine stand-in: colliders are axis-aligned boxes; ray casts are point tests; triggers fire on overlap; the camera maps screen to world 1:1).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,20 +31,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius { get; set; } = 0.5f;
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
-				return new Bounds(transform.position + (Vector3)offset, new Vector3(r * 2, r * 2, 0));
-			}
-		}
-	}
-
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; set; }
@@ -57,7 +43,6 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> touching = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 
 		static List<Collider2D> Colliders()
@@ -67,8 +52,6 @@ namespace UnityEngine
 			return l;
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D[] all = RaycastAll(origin, direction, distance, layerMask);
@@ -97,13 +80,6 @@ namespace UnityEngine
 				if (max == 0f) break;
 			}
 			return hits.ToArray();
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point) => OverlapPoint(point, DefaultRaycastLayers);
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
-		{
-			RaycastHit2D hit = Raycast(point, Vector2.zero, 0f, layerMask);
-			return hit.collider;
 		}
 
 		// Sends OnTriggerEnter2D/OnTriggerExit2D when a trigger collider starts/stops overlapping another.
@@ -137,7 +113,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -158,14 +134,6 @@ namespace UnityEngine
 		}
 
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = Color.black;
-		public bool orthographic { get; set; } = true;
-		public float orthographicSize { get; set; } = 5f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-
-		public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-		public Vector3 WorldToScreenPoint(Vector3 p) => p;
-		public Ray ScreenPointToRay(Vector3 p) => new Ray(p, Vector3.forward);
+		public Ray ScreenPointToRay(Vector3 p) => new Ray { origin = p };
 	}
 }
