@@ -96,20 +96,37 @@ public class SDBattleUnit : MonoBehaviour
 
 	private Vector3 originLocalPosition;
 
-	//skills by career (heroId / 100000), unlocked by star: 1st always, 2nd and 3rd at SKILL2/3_UNLOCK_REQ_STARNUM
-	private static string[][] careerSkills = new string[][] {
-		new string[] { "Taunt", "Block", "Slash" },
-		new string[] { "Fireball", "Storm", "EnergyBlast" },
-		new string[] { "Heal", "Purify", "GroupHeal" },
-		new string[] { "AOEArrow", "Shoot", "FireArrow" },
-		new string[] { "Bless", "Shield", "Punish" },
-		new string[] { "Sneak", "Hide", "Poison" },
-		new string[] { "Drunk", "Duel", "Bullshit" },
-		new string[] { "Protect", "Cure", "Sleep" },
-		new string[] { "HeavenSword", "Immortality", "Revive" }
-	};
-
 	#region init
+	/// <summary>
+	/// A knight's skills by career (heroId / 100000): SDConstants.CharacterSkillName lists three a
+	/// career in career order; the 1st is always there, the 2nd and 3rd unlock at SKILL2/3_UNLOCK_REQ_STARNUM.
+	/// </summary>
+	public static List<string> careerSkills(int career, int starNum)
+	{
+		List<string> skills = new List<string>();
+		skills.Add(((SDConstants.CharacterSkillName)(career * 3)).ToString());
+		if (starNum >= SDConstants.SKILL2_UNLOCK_REQ_STARNUM)
+		{
+			skills.Add(((SDConstants.CharacterSkillName)(career * 3 + 1)).ToString());
+		}
+		if (starNum >= SDConstants.SKILL3_UNLOCK_REQ_STARNUM)
+		{
+			skills.Add(((SDConstants.CharacterSkillName)(career * 3 + 2)).ToString());
+		}
+		return skills;
+	}
+
+	/// <summary>
+	/// A knight's own stats: the table values at its stars plus its permanent potions, at its level.
+	/// </summary>
+	public static void initKnightStats(SDBasicProperty hero, GDEHeroData heroData, SDDataManager.ROHeroData ro, int lv)
+	{
+		hero.initHeroData((SDConstants.CareerType)(heroData.id / 100000), lv, ro.starNum, ro.hp + heroData.hpPotionAdd, ro.str + heroData.strPotionAdd, ro.def + heroData.defPotionAdd,
+			ro.speed, ro.cri, ro.criDmg, ro.dodge, ro.dmgReduction, ro.dmgReflection,
+			ro.goldRate, ro.mgDamage + heroData.mgDamagePotionAdd, ro.mgRate, ro.mp + heroData.mpPotionAdd, ro.hpRegenPerTurn,
+			ro.heroid, ro.name);
+	}
+
 	/// <summary>
 	/// Stats are the table values (GetHeroDataByID) plus permanent potions at the knight's level and
 	/// stars, plus the equipped items' table stats, then the relic percentages.
@@ -130,10 +147,7 @@ public class SDBattleUnit : MonoBehaviour
 		{
 			hero = gameObject.AddComponent<SDHero>();
 		}
-		hero.initHeroData((SDConstants.CareerType)career, lv, ro.starNum, ro.hp + heroData.hpPotionAdd, ro.str + heroData.strPotionAdd, ro.def + heroData.defPotionAdd,
-			ro.speed, ro.cri, ro.criDmg, ro.dodge, ro.dmgReduction, ro.dmgReflection,
-			ro.goldRate, ro.mgDamage + heroData.mgDamagePotionAdd, ro.mgRate, ro.mp + heroData.mpPotionAdd, ro.hpRegenPerTurn,
-			ro.heroid, ro.name);
+		initKnightStats(hero, heroData, ro, lv);
 		addEquipStats(hero, heroData.equipedArmor, "armor");
 		addEquipStats(hero, heroData.equipedMasterHand, "handheld");
 		addEquipStats(hero, heroData.equipedSlaveHand, "handheld");
@@ -148,18 +162,7 @@ public class SDBattleUnit : MonoBehaviour
 
 		unit_character_model.initCharacterModel(hashcode, (SDConstants.CharacterAnimType)career, modelScale);
 
-		List<string> skills = new List<string>();
-		string[] names = careerSkills[Mathf.Clamp(career, 0, careerSkills.Length - 1)];
-		skills.Add(names[0]);
-		if (ro.starNum >= SDConstants.SKILL2_UNLOCK_REQ_STARNUM)
-		{
-			skills.Add(names[1]);
-		}
-		if (ro.starNum >= SDConstants.SKILL3_UNLOCK_REQ_STARNUM)
-		{
-			skills.Add(names[2]);
-		}
-		_apController.initActionPanel(skills);
+		_apController.initActionPanel(careerSkills(career, ro.starNum));
 		initSkills();
 	}
 

@@ -49,10 +49,7 @@ public class SDHeroDetail : MonoBehaviour {
 			_hero = gameObject.AddComponent<SDBasicProperty> ();
 		}
 		// Same stats as the fight force uses: table values plus permanent potions, then relics.
-		_hero.initHeroData ((SDConstants.CareerType)career, lv, ro.starNum, ro.hp + heroData.hpPotionAdd, ro.str + heroData.strPotionAdd, ro.def + heroData.defPotionAdd
-			, ro.speed, ro.cri, ro.criDmg, ro.dodge, ro.dmgReduction, ro.dmgReflection
-			, ro.goldRate, ro.mgDamage + heroData.mgDamagePotionAdd, ro.mgRate, ro.mp + heroData.mpPotionAdd, ro.hpRegenPerTurn
-			, ro.heroid, ro.name);
+		SDBattleUnit.initKnightStats (_hero, heroData, ro, lv);
 		_hero.addRelicEffect ();
 
 		heroModel.initCharacterModel (hashcode, (SDConstants.CharacterAnimType)career, SDConstants.KNIGHTS_BIG_MODLE_RATIO);
@@ -68,7 +65,7 @@ public class SDHeroDetail : MonoBehaviour {
 		statusText.text = SDDataManager.Instance.GetEquipDes (_hero.CRI, _hero.CRIDmg, _hero.DODGE, _hero.DmgReduction, _hero.DmgReflection, _hero.MGRate, _hero.HPRegenPerTurn);
 		fightForceText.text = string.Empty + SDDataManager.Instance.getHeroWithEquipFightForce (hashcode);
 
-		skillPanelController.initSkillPanel (getSkills (career, ro.starNum), _hero);
+		skillPanelController.initSkillPanel (SDBattleUnit.careerSkills (career, ro.starNum), _hero);
 
 		setEquipSlot (armorImg, armorText, SDDataManager.Instance.GetHeroEquipArmor (hashcode), "armor");
 		setEquipSlot (masterHandImg, masterHandText, SDDataManager.Instance.GetHeroEquipMasterHand (hashcode), "handheld");
@@ -93,33 +90,6 @@ public class SDHeroDetail : MonoBehaviour {
 				break;
 			}
 		}
-	}
-
-	/// <summary>
-	/// The first skill is always there; the second and third unlock at their star counts.
-	/// </summary>
-	List<string> getSkills (int career, int starNum) {
-		string[] names;
-		switch ((SDConstants.CareerType)career) {
-		case SDConstants.CareerType.Mage: names = new string[] { "Fireball", "Storm", "EnergyBlast" }; break;
-		case SDConstants.CareerType.Priest: names = new string[] { "Heal", "Purify", "GroupHeal" }; break;
-		case SDConstants.CareerType.Archer: names = new string[] { "AOEArrow", "Shoot", "FireArrow" }; break;
-		case SDConstants.CareerType.Paladin: names = new string[] { "Bless", "Shield", "Punish" }; break;
-		case SDConstants.CareerType.Thief: names = new string[] { "Sneak", "Hide", "Poison" }; break;
-		case SDConstants.CareerType.Tramp: names = new string[] { "Drunk", "Duel", "Bullshit" }; break;
-		case SDConstants.CareerType.Elf: names = new string[] { "Protect", "Cure", "Sleep" }; break;
-		case SDConstants.CareerType.Angel: names = new string[] { "HeavenSword", "Immortality", "Revive" }; break;
-		default: names = new string[] { "Taunt", "Block", "Slash" }; break;
-		}
-		List<string> skills = new List<string> ();
-		skills.Add (names [0]);
-		if (starNum >= SDConstants.SKILL2_UNLOCK_REQ_STARNUM) {
-			skills.Add (names [1]);
-		}
-		if (starNum >= SDConstants.SKILL3_UNLOCK_REQ_STARNUM) {
-			skills.Add (names [2]);
-		}
-		return skills;
 	}
 
 	/// <summary>

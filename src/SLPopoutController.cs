@@ -43,47 +43,38 @@ public class SLPopoutController : MonoBehaviour
 		}
 	}
 
-	public int viewId;
-	public string prefabPath;
-	public PopoutWindowAlertType alertType;
-	public Text titleText;
-	public Text contentText;
-	public Button confirmBtn;
-	public Button confirm2Btn;
-	public Button cancelBtn;
-
 	Action<SLPopoutController, PopoutWindowAlertActionType> _callback;
 	bool isClosed = false;
 
 	#region alerts
 	public static void CreatePopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void CreateCoinRewardsPopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutCoinRewardConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void CreateGemRewardsPopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutGemRewardConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void CreateFirstAdsExplainPopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutFirstAdsExplainConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void CreateForgeUnlockPopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutForgeUnlockConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void CreateFreeCoinPopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutFreeCoinConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	/// <summary>
@@ -91,27 +82,27 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void CreateJobsUnlockPopoutAlert(string price, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutJobsUnlockConfirmCon")
 	{
-		CreateAlert(price, content, viewId, type, callback, prefabPath);
+		CreateAlert(price, content, type, callback);
 	}
 
 	public static void CreateNoviceGiftPurchasePopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutNoviceGiftPurchaseConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void CreateVipStorePurchasePopoutAlert(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutVipStorePurchaseConfirmCon")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void RatePopout(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	public static void FeedbackPopout(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	/// <summary>
@@ -119,7 +110,7 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void PurchasePopoutAds1(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "")
 	{
-		CreateAlert(title, content, viewId, type, callback, prefabPath);
+		CreateAlert(title, content, type, callback);
 	}
 
 	/// <summary>
@@ -127,8 +118,8 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void PurchasePopoutAds2(string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "")
 	{
-		SLPopoutController popout = CreateAlert(title, content, viewId, type, callback, prefabPath);
-		popout.confirm2Btn = popout.AddButton("Confirm2Btn", PopoutWindowAlertActionType.OnConfirm2);
+		SLPopoutController popout = CreateAlert(title, content, type, callback);
+		popout.AddButton("Confirm2Btn", PopoutWindowAlertActionType.OnConfirm2);
 	}
 
 	/// <summary>
@@ -136,7 +127,7 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void CreateMaterialRewardsPopoutAlert(string title, string content, string wood, string stone, string copper, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutMaterialRewardConfirmCon")
 	{
-		SLPopoutController popout = CreateAlert(title, content, viewId, type, callback, prefabPath);
+		SLPopoutController popout = CreateAlert(title, content, type, callback);
 		popout.AddText("Wood", wood);
 		popout.AddText("Stone", stone);
 		popout.AddText("Copper", copper);
@@ -148,7 +139,7 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void CreateNoviceGiftBuySuccessPopoutAlert(string imageName, string itemName, string title, string content, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutNoviceGiftPurchaseSuccessConfirmCon")
 	{
-		SLPopoutController popout = CreateAlert(title, content, viewId, type, callback, prefabPath);
+		SLPopoutController popout = CreateAlert(title, content, type, callback);
 		Image icon = new GameObject("Icon").AddComponent<Image>();
 		icon.transform.SetParent(popout.transform, false);
 		icon.sprite = Resources.Load<Sprite>(imageName);
@@ -160,7 +151,7 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void CreateTrainLvUpPopoutAlert(string title, string before, string after, int viewId, bool withMask, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null, string prefabPath = "Windows/PopoutTrainConfirmCon")
 	{
-		SLPopoutController popout = CreateAlert(title, string.Empty, viewId, type, callback, prefabPath);
+		SLPopoutController popout = CreateAlert(title, string.Empty, type, callback);
 		popout.AddText("Before", before);
 		popout.AddText("After", after);
 	}
@@ -173,7 +164,7 @@ public class SLPopoutController : MonoBehaviour
 	/// </summary>
 	public static void CreatePopoutMessage(string content, int viewId = VIEW_ID.PopOutWindow, Action<SLPopoutController, PopoutWindowAlertActionType> callback = null)
 	{
-		SLPopoutController popout = Create(string.Empty, content, viewId, PopoutWindowAlertType.ConfrimMessage, callback, string.Empty);
+		SLPopoutController popout = Create(string.Empty, content, callback);
 		popout.StartCoroutine(popout.IECloseLater(MESSAGE_SHOW_TIME));
 	}
 
@@ -184,45 +175,40 @@ public class SLPopoutController : MonoBehaviour
 	}
 	#endregion
 
-	static SLPopoutController CreateAlert(string title, string content, int viewId, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback, string prefabPath)
+	static SLPopoutController CreateAlert(string title, string content, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback)
 	{
-		SLPopoutController popout = Create(title, content, viewId, type, callback, prefabPath);
-		popout.confirmBtn = popout.AddButton("ConfirmBtn", PopoutWindowAlertActionType.OnConfirm);
+		SLPopoutController popout = Create(title, content, callback);
+		popout.AddButton("ConfirmBtn", PopoutWindowAlertActionType.OnConfirm);
 		if (type == PopoutWindowAlertType.ConfrimOrCancel)
 		{
-			popout.cancelBtn = popout.AddButton("CancelBtn", PopoutWindowAlertActionType.OnCancel);
+			popout.AddButton("CancelBtn", PopoutWindowAlertActionType.OnCancel);
 		}
 		openAlerts.Add(popout);
 		return popout;
 	}
 
-	static SLPopoutController Create(string title, string content, int viewId, PopoutWindowAlertType type, Action<SLPopoutController, PopoutWindowAlertActionType> callback, string prefabPath)
+	static SLPopoutController Create(string title, string content, Action<SLPopoutController, PopoutWindowAlertActionType> callback)
 	{
 		GameObject go = new GameObject("Popout");
 		SLPopoutController popout = go.AddComponent<SLPopoutController>();
-		popout.viewId = viewId;
-		popout.prefabPath = prefabPath;
-		popout.alertType = type;
 		popout._callback = callback;
-		popout.titleText = popout.AddText("Title", title);
-		popout.contentText = popout.AddText("Content", content);
+		popout.AddText("Title", title);
+		popout.AddText("Content", content);
 		return popout;
 	}
 
-	Text AddText(string objName, string value)
+	void AddText(string objName, string value)
 	{
 		Text text = new GameObject(objName).AddComponent<Text>();
 		text.transform.SetParent(transform, false);
 		text.text = value;
-		return text;
 	}
 
-	Button AddButton(string objName, PopoutWindowAlertActionType action)
+	void AddButton(string objName, PopoutWindowAlertActionType action)
 	{
 		Button btn = new GameObject(objName).AddComponent<Button>();
 		btn.transform.SetParent(transform, false);
 		btn.onClick.AddListener(() => Close(action));
-		return btn;
 	}
 
 	/// <summary>

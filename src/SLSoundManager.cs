@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Music and sound effects, loaded as the "Music/bgm" prefab by SDGameManager. It keeps what plays:
-/// the current music and the last effect; SDGameManager sets the music volume on audioSource.
+/// Music and sound effects, loaded as the "Music/bgm" prefab by SDGameManager; SDGameManager sets
+/// the music volume on audioSource. Nothing is heard here, so the music and effect calls do nothing.
 /// </summary>
 public class SLSoundManager : MonoBehaviour
 {
 	public AudioSource audioSource;
-	public string currentMusicName = string.Empty;
-	public string lastEffectName = string.Empty;
 
 	void Awake()
 	{
@@ -24,17 +22,14 @@ public class SLSoundManager : MonoBehaviour
 
 	public void ChangeMusicTo(string musicName)
 	{
-		currentMusicName = musicName;
 	}
 
 	public void playStartButtonEffect()
 	{
-		lastEffectName = "startButton";
 	}
 
 	public void playBossCominEffect()
 	{
-		lastEffectName = "bossComing";
 	}
 
 	/// <summary>
@@ -42,6 +37,5 @@ public class SLSoundManager : MonoBehaviour
 	/// </summary>
 	public void PlayButtonSound(int soundIndex)
 	{
-		lastEffectName = "effect" + soundIndex;
 	}
 }
