@@ -20,7 +20,6 @@ public static class Harness
 	// A new player: no saved data, the game started at its first scene.
 	public static void NewGame()
 	{
-		Engine.Reset();
 		if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
 		Directory.CreateDirectory(DataDir);
 		Engine.Reset();

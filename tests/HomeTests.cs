@@ -1,5 +1,5 @@
-// HomeScene's root: its start for a new and a returning player, the back key there, and the new-player
-// tutorial (hire, first fight, decorate, goals).
+// The start button, the opening story once, then HomeScene's root for a new and a returning player,
+// the back key there, and the new-player tutorial (hire, first fight, decorate, goals).
 using System;
 using System.IO;
 using UnityEngine;
@@ -35,10 +35,18 @@ public class HomeTests
 	}
 
 	[Fact]
-	public void HomeStartsForNewAndReturningPlayerShowingTheCastle()
+	public void StartPlaysTheStoryOnceThenHomeShowsTheCastle()
 	{
-		string log = NewPlayerHome();
+		Harness.NewGame();
+		// Before the preload ends the start button does nothing.
+		string log = Logged("type inputField Arthur", "tap confirmNameBtn", "tap buttonStart");
+		Assert.Equal("Open", SceneManager.GetActiveScene().name);
+		log += Logged("wait 2", "tap buttonStart", "wait 1");
+		Assert.Equal("new", SceneManager.GetActiveScene().name);
+		Assert.Contains("OPEN_STORY_1", Harness.Screen());
+		log += Logged("wait 12");
 		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, PlayerPrefs.GetInt("openSceneAnimPlayed", 0));
 		Assert.DoesNotContain("Exception", log);
 		string screen = Harness.Screen();
 		Assert.Contains("mainCastleLvText: Guild:LV." + SDDataManager.Instance.getMainCastleLevel(), screen);

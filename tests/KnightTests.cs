@@ -147,7 +147,7 @@ public class KnightTests
 		Harness.Type("tap RTKnightManagePanel/item1", "wait 1");
 		Assert.Equal("Knight2", Harness.Text("SDHeroDetail/nameText"));
 		Assert.Equal("LV.1", Harness.Text("SDHeroDetail/levelText"));
-		Assert.NotEqual("", Harness.Text("SDHeroDetail/hpText"));
+		Assert.Equal("30", Harness.Text("SDHeroDetail/hpText"));
 		// Two stars: the first two skills.
 		Assert.NotNull(Player.Find("SDHeroDetail/skill1"));
 		Assert.Null(Player.Find("SDHeroDetail/skill2"));

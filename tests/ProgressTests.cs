@@ -65,7 +65,7 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void SignInGivesOneRewardADay()
+	public void SignInGivesOneRewardADayAndAKnightOnTheSeventh()
 	{
 		Home();
 		int coins = Data.GetCoin();
@@ -79,23 +79,20 @@ public class ProgressTests
 		PlayerPrefs.SetString("firstDaySignUpTime", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
 		Harness.Type("tap RTSignUpPanel closeBtnTapped", "wait 1", "tap SDHomeScene signUpBtnTappped", "wait 1", "tap getRewardBtn");
 		Assert.Equal(20, Data.GetGem());
-
-		Harness.Restart();
 		Assert.Equal(2, PlayerPrefs.GetInt("signUpTimes", 0));
-		Assert.Equal(20, Data.GetGem());
-	}
 
-	[Fact]
-	public void TheSeventhDayGivesAKnightAndEndsTheSignIn()
-	{
-		Home();
+		// The seventh day gives a knight and ends the sign-in.
 		PlayerPrefs.SetString("firstDaySignUpTime", DateTime.Now.AddDays(-6).ToString("yyyyMMdd"));
 		PlayerPrefs.SetInt("signUpTimes", 6);
 		int knights = Data.getCurrentHireNum();
-		Harness.Type("tap SDHomeScene signUpBtnTappped", "wait 1", "tap getRewardBtn", "wait 3");
+		Harness.Type("tap RTSignUpPanel closeBtnTapped", "wait 1", "tap SDHomeScene signUpBtnTappped", "wait 1", "tap getRewardBtn", "wait 3");
 		Assert.Equal(knights + 1, Data.getCurrentHireNum());
 		Assert.Equal(1, PlayerPrefs.GetInt("SignUpDone", 0));
 		Assert.Contains("DAILY_SIGNUP_DONE", Harness.Type("tap getRewardBtn", "screen"));
+
+		Harness.Restart();
+		Assert.Equal(20, Data.GetGem());
+		Assert.Equal(knights + 1, Data.getCurrentHireNum());
 	}
 
 	[Fact]
@@ -175,7 +172,7 @@ public class ProgressTests
 		Assert.False(Data.settingData.isSoundEffectOn);
 		Assert.Equal(0, SDGameManager.Instance.audioManager.audioSource.volume);
 		Assert.Contains("kingdomNameInfo1: Arthur", Harness.Type("tap playerInfoBtn", "wait 1", "screen"));
-		Assert.Contains("7", Player.Find("playerInfoText2").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("0MINUTE\n0\n7\n", Harness.Text("playerInfoText2"));
 		Assert.Contains("introCloseBtn", Harness.Type("tap hidePlayerInfoBtn", "tap introBtn", "wait 1", "screen"));
 
 		Harness.Type("tap introCloseBtn", "wait 61");

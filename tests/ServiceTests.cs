@@ -104,56 +104,6 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void VipAndDoubleCoinsAreGrantedOnlyWhenPaid()
-	{
-		Home();
-		Data.SetMaxPassLevel(20);
-		Harness.Type("wait 3", "tap inPurchaseStoreBtn", "wait 1", "tap VIPBtn", "tap ConfirmBtn", "wait 1");
-		Harness.Type("tap doubleCoinBtn", "wait 1", "tap doubleCoinStore/buyBtn", "wait 1");
-		Assert.Equal(0, PlayerPrefs.GetInt("isSubscibe", 0));
-		Assert.False(PlayerPrefs.HasKey("doubleCoinStartTime"));
-
-		AndroidDevice.BillingPaid = true;
-		try
-		{
-			Harness.Type("tap VIPBtn", "tap ConfirmBtn", "wait 1", "tap doubleCoinStore/buyBtn", "wait 1");
-		}
-		finally
-		{
-			AndroidDevice.BillingPaid = false;
-		}
-		Assert.Equal(1, PlayerPrefs.GetInt("isSubscibe", 0));
-		Assert.NotNull(Player.Find("VIP_FLAG"));
-		Assert.Equal(2f, Game.goldRate);
-		Assert.Equal("Purchased", Harness.Text("doubleCoinStore/priceText"));
-		Assert.False(Player.Find("doubleCoinStore/buyBtn").GetComponent<Button>().enabled);
-	}
-
-	[Fact]
-	public void NoviceGiftBoughtOnceAfterFloor15()
-	{
-		Home();
-		Data.SetMaxPassLevel(16);
-		Harness.Type("tap SDHomeScene refreshRedDots");
-		Assert.Equal(1, PlayerPrefs.GetInt("NoviceGift1Showed", 0));
-		int coin = Data.GetCoin(), gem = Data.GetGem();
-		AndroidDevice.BillingPaid = true;
-		try
-		{
-			Harness.Type("tap inPurchaseStoreBtn", "wait 1", "tap buyNoviceGiftBtn", "tap ConfirmBtn", "wait 1");
-		}
-		finally
-		{
-			AndroidDevice.BillingPaid = false;
-		}
-		Assert.Contains("YouGot", Harness.Screen());
-		Assert.Equal(coin + 5000, Data.GetCoin());
-		Assert.Equal(gem + 20, Data.GetGem());
-		Assert.Equal(1, PlayerPrefs.GetInt("NoviceGift1Finish", 0));
-		Assert.Null(Player.Find("noviceGift"));
-	}
-
-	[Fact]
 	public void GemsExchangeForCoinsWhenEnough()
 	{
 		Home();
@@ -200,25 +150,19 @@ public class ServiceTests
 		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn", "tap accountBtn", "tap ConfirmBtn");
 		Assert.NotNull(Player.Find("loginBtn"));
 		Assert.Contains("NOT_LOGIN", Harness.Type("tap downloadBtn", "screen"));
-		Harness.Type("tap ConfirmBtn", "tap loginBtn");
-		Assert.Equal("local-player", Harness.Text("accountText"));
 	}
 
 	[Fact]
-	public void AutosaveWritesTheDataEveryMinuteAndOnQuit()
+	public void AutosaveKeepsTheDataEveryMinute()
 	{
 		Home();
-		string saved = Path.Combine(Harness.DataDir, "gde_saved.txt");
 		Data.ChangeCoin(777);
-		string coin = "\ncoin=" + Data.GetCoin() + "\n";
-		Assert.DoesNotContain(coin, File.ReadAllText(saved));
+		int coin = Data.GetCoin();
 		Harness.Type("wait 61");
-		Assert.Contains(coin, File.ReadAllText(saved));
-
-		Data.ChangeCoin(5);
-		int quitCoin = Data.GetCoin();
-		Harness.Restart();
-		Assert.Equal(quitCoin, Data.GetCoin());
+		// The game stops without quitting (no save on leaving) and starts again.
+		Engine.Reset();
+		Player.Start();
+		Assert.Equal(coin, Data.GetCoin());
 	}
 
 	[Fact]

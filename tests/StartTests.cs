@@ -1,7 +1,5 @@
-// The start: naming the kingdom, the start button, the opening story, the back key in Open.
+// The start: naming the kingdom and the back key in Open (the start button and the story: HomeTests).
 using GameDataEditor;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StartTests
@@ -24,26 +22,6 @@ public class StartTests
 		Harness.Restart();
 		Assert.Equal("Camelot", SDDataManager.Instance.playerData.kingdomName);
 		Assert.DoesNotContain("kingdomNamePanel", Harness.Screen());
-	}
-
-	[Fact]
-	public void StartPlaysTheStoryOnceThenGoesHome()
-	{
-		Harness.NewGame();
-		Harness.Type("type inputField Camelot", "tap confirmNameBtn");
-		Harness.Type("tap buttonStart");
-		Assert.Equal("Open", SceneManager.GetActiveScene().name);
-
-		Harness.Type("wait 2", "tap buttonStart", "wait 1");
-		Assert.Equal("new", SceneManager.GetActiveScene().name);
-		Assert.Contains("OPEN_STORY_1", Harness.Screen());
-		Harness.Type("wait 12");
-		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, PlayerPrefs.GetInt("openSceneAnimPlayed", 0));
-
-		Harness.Restart();
-		Harness.Type("wait 2", "tap buttonStart");
-		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
