@@ -22,27 +22,19 @@ public class UIEffectManager : PersistentSingleton<UIEffectManager>
 		panel.gameObject.SetActive(true);
 		StartCoroutine(IEFade(panel, 0f, 1f, 0f, false));
 
-		RTAndroidBackController back = FindObjectOfType<RTAndroidBackController>();
-		if (back != null && back.popStacks != null)
+		RTAndroidBackController back = PersistentSingleton<RTAndroidBackController>.Instance;
+		if (!back.popStacks.Contains(panel))
 		{
-			back.popStacks.RemoveAll(t => t == null);
-			if (!back.popStacks.Contains(panel))
-			{
-				back.addToStack(panel);
-			}
+			back.addToStack(panel);
 		}
 	}
 
 	public void hideAnimFadeOut(Transform panel)
 	{
-		RTAndroidBackController back = FindObjectOfType<RTAndroidBackController>();
-		if (back != null && back.popStacks != null)
-		{
-			back.popStacks.RemoveAll(t => t == null || t == panel);
-		}
+		PersistentSingleton<RTAndroidBackController>.Instance.popStacks.Remove(panel);
 
-		// A panel destroyed by a scene change or already hidden has nothing to fade.
-		if (panel == null || !panel.gameObject.activeSelf)
+		// A panel already hidden has nothing to fade.
+		if (!panel.gameObject.activeSelf)
 		{
 			return;
 		}

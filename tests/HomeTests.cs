@@ -66,6 +66,13 @@ public class HomeTests
 		Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
 		Harness.Type("key escape", "wait 1");
 		Assert.Equal("Open", SceneManager.GetActiveScene().name);
+
+		// In a fight started from the floor list (its help seen before), the first press asks to go home.
+		PlayerPrefs.SetInt("Intro_Help", 1);
+		SDDataManager.Instance.setHeroOwned(1, 1, 0, 1000, "Knight", 10);
+		SDDataManager.Instance.SetHeroTeam(0, 1000);
+		Harness.Type("wait 2", "tap buttonStart", "wait 2", "tap SDHomeScene GameStartBtnTapped", "wait 1", "tap Level1", "wait 6", "key escape", "wait 1");
+		Assert.Contains("BACK_HOME_HINT", Harness.Screen());
 	}
 
 	[Fact]
