@@ -65,6 +65,7 @@ public static class Player
 		{
 			Button button = target.GetComponent<Button>();
 			if (button == null) throw new InvalidOperationException(parts[0] + " has no Button");
+			if (!button.enabled) throw new InvalidOperationException(parts[0] + " is not enabled");
 			if (!button.interactable) throw new InvalidOperationException(parts[0] + " is not interactable");
 			button.onClick.Invoke();
 			return;

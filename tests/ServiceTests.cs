@@ -35,11 +35,13 @@ public class ServiceTests
 	{
 		Home();
 		int gem = Data.GetGem(), coin = Data.GetCoin();
-		Assert.Contains("YouGetRewards", Harness.Type("tap watchAdsBtn watchAdsFor5Gem", "wait 1", "screen"));
+		Assert.Contains("YouGetRewards", Harness.Type("tap watchAdsBtn", "wait 1", "screen"));
 		Assert.Equal(gem + 2, Data.GetGem());
 		Assert.NotEqual("19700101000000", PlayerPrefs.GetString("watchVideoFor5Gem", "19700101000000"));
-		Assert.False(Player.Find("watchAdsBtn").GetComponent<Button>().enabled);
-		Harness.Type("tap ConfirmBtn", "tap watchAdsBtn watchAdsFor500Coin", "wait 1", "tap ConfirmBtn");
+		// Inside the 20-minute cooldown the button takes no press.
+		Harness.Type("tap ConfirmBtn", "tap watchAdsBtn", "wait 1");
+		Assert.Equal(gem + 2, Data.GetGem());
+		Harness.Type("tap watchAdsBtn watchAdsFor500Coin", "wait 1", "tap ConfirmBtn");
 		Assert.Equal(coin + 500, Data.GetCoin());
 		Assert.Equal(2, PlayerPrefs.GetInt("WatchAdsSuccessNum", 0));
 
