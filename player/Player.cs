@@ -27,7 +27,7 @@ public static class Player
 		Engine.Quit();
 	}
 
-	// Runs one typed command; false when the player should quit.
+	// Runs one typed command; false when the player should quit (the command, or the game by Application.Quit).
 	public static bool Command(string line, TextWriter output)
 	{
 		string[] words = line.Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -39,7 +39,7 @@ public static class Player
 			switch (verb)
 			{
 				case "quit": return false;
-				case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
+				case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return !Application.isQuitting;
 				case "screen": Screen(output); return true;
 				case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
 				case "click": Engine.TouchAt(Require(rest).transform.position); break;
@@ -54,7 +54,7 @@ public static class Player
 			output.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
 		}
 		Engine.Frame();
-		return true;
+		return !Application.isQuitting;
 	}
 
 	static void Tap(string rest)

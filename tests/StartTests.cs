@@ -54,5 +54,7 @@ public class StartTests
 		Assert.Contains("ASK_QUIT_GAME", Harness.Screen());
 		Harness.Type("tap CancelBtn");
 		Assert.DoesNotContain("ASK_QUIT_GAME", Harness.Screen());
+		Harness.Type("wait 1", "key escape", "tap ConfirmBtn");
+		Assert.True(Application.isQuitting);
 	}
 }
