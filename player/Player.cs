@@ -6,6 +6,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,7 +30,23 @@ public static class Player
 	}
 
 	// Runs one typed command; false when the player should quit (the command, or the game by Application.Quit).
+	// It runs as a task of an inline scheduler, so the game's ContinueWith on a cloud answer (the local
+	// LeanCloud store) runs at once on this thread, before the command's frame, not on the thread pool.
 	public static bool Command(string line, TextWriter output)
+	{
+		return Task.Factory.StartNew(() => Run(line, output), CancellationToken.None, TaskCreationOptions.None, inline).Result;
+	}
+
+	static readonly Inline inline = new Inline();
+
+	class Inline : TaskScheduler
+	{
+		protected override void QueueTask(Task task) { TryExecuteTask(task); }
+		protected override bool TryExecuteTaskInline(Task task, bool queued) { return TryExecuteTask(task); }
+		protected override IEnumerable<Task> GetScheduledTasks() { return new Task[0]; }
+	}
+
+	static bool Run(string line, TextWriter output)
 	{
 		string[] words = line.Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;

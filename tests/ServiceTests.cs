@@ -1,7 +1,6 @@
 // Services: rewarded videos and ad tickets, interstitials, in-app purchases (billing unpaid unless a
 // test pays), gems for coins, cloud save and autosave, push reminders, redeem codes (HomeScene).
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,19 +15,6 @@ public class ServiceTests
 	{
 		Harness.NewPlayerAtHome(() => { foreach (string tut in new[] { "tut_hire", "tut_start_game", "tut_deco" }) PlayerPrefs.SetInt(tut, 1); });
 	}
-
-	// Runs frames until the screen shows the text: cloud answers come back on another thread.
-	static string Until(string text)
-	{
-		string screen = "";
-		for (int i = 0; i < 100 && !screen.Contains(text); i++)
-		{
-			Thread.Sleep(20);
-			screen = Harness.Type("wait 0.1", "screen");
-		}
-		return screen;
-	}
-
 
 	[Fact]
 	public void WatchedVideosPayTheirRewardAndATicketReplacesTheVideo()
@@ -177,18 +163,16 @@ public class ServiceTests
 		Home();
 		Data.ChangeCoin(4321);
 		int coin = Data.GetCoin();
-		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn", "tap uploadBtn", "tap ConfirmBtn");
-		Assert.Contains("UPLOAD_DATA_SUCCESS_HINT", Until("UPLOAD_DATA_SUCCESS_HINT"));
+		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn");
+		Assert.Contains("UPLOAD_DATA_SUCCESS_HINT", Harness.Type("tap uploadBtn", "tap ConfirmBtn", "screen"));
 		string cloud = File.ReadAllText(Path.Combine(Harness.DataDir, "leancloud.txt"));
 
 		// Another phone: a new player, the same cloud account.
 		Home();
 		File.WriteAllText(Path.Combine(Harness.DataDir, "leancloud.txt"), cloud);
 		Assert.NotEqual(coin, Data.GetCoin());
-		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn", "tap downloadBtn");
-		Until("ConfirmBtn");
-		Harness.Type("tap ConfirmBtn");
-		Assert.Contains("DOWNLOAD_DATA_SUCCESS_HINT", Until("DOWNLOAD_DATA_SUCCESS_HINT"));
+		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn");
+		Assert.Contains("DOWNLOAD_DATA_SUCCESS_HINT", Harness.Type("tap downloadBtn", "tap ConfirmBtn", "screen"));
 		Harness.Type("tap ConfirmBtn");
 		Assert.True(Application.isQuitting);
 		Harness.Restart();
