@@ -118,25 +118,28 @@ public static class Player
 		if (field.textComponent != null) field.textComponent.text = field.text;
 	}
 
-	// The active object of that name, or of that path of names split by '/'.
+	// The active object of that name, or of that path of names split by '/'; "#n" at the end takes the
+	// n-th such object in the scene's order (the first when none is given).
 	public static GameObject Find(string path)
 	{
-		string[] names = path.Split('/');
+		int hash = path.LastIndexOf('#'), n;
+		if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) { hash = path.Length; n = 1; }
+		string[] names = path.Substring(0, hash).Split('/');
 		foreach (GameObject root in Engine.SceneRoots.ToList())
 		{
-			GameObject found = Find(root.transform, names);
+			GameObject found = Find(root.transform, names, ref n);
 			if (found != null) return found;
 		}
 		return null;
 	}
 
-	static GameObject Find(Transform t, string[] names)
+	static GameObject Find(Transform t, string[] names, ref int n)
 	{
 		if (t == null || !t.gameObject.activeInHierarchy) return null;
-		if (t.name == names[names.Length - 1] && Matches(t.parent, names, names.Length - 2)) return t.gameObject;
+		if (t.name == names[names.Length - 1] && Matches(t.parent, names, names.Length - 2) && --n == 0) return t.gameObject;
 		for (int i = 0; i < t.childCount; i++)
 		{
-			GameObject found = Find(t.GetChild(i), names);
+			GameObject found = Find(t.GetChild(i), names, ref n);
 			if (found != null) return found;
 		}
 		return null;
