@@ -6,6 +6,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,8 +29,24 @@ public static class Player
 		Engine.Quit();
 	}
 
-	// Runs one typed command; false when the player should quit.
+	// Runs one typed command; false when the player should quit (the command, or the game by Application.Quit).
+	// It runs as a task of an inline scheduler, so the game's ContinueWith on a cloud answer (the local
+	// LeanCloud store) runs at once on this thread, before the command's frame, not on the thread pool.
 	public static bool Command(string line, TextWriter output)
+	{
+		return Task.Factory.StartNew(() => Run(line, output), CancellationToken.None, TaskCreationOptions.None, inline).Result;
+	}
+
+	static readonly Inline inline = new Inline();
+
+	class Inline : TaskScheduler
+	{
+		protected override void QueueTask(Task task) { TryExecuteTask(task); }
+		protected override bool TryExecuteTaskInline(Task task, bool queued) { return TryExecuteTask(task); }
+		protected override IEnumerable<Task> GetScheduledTasks() { return new Task[0]; }
+	}
+
+	static bool Run(string line, TextWriter output)
 	{
 		string[] words = line.Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
@@ -39,7 +57,7 @@ public static class Player
 			switch (verb)
 			{
 				case "quit": return false;
-				case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
+				case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return !Application.isQuitting;
 				case "screen": Screen(output); return true;
 				case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
 				case "click": Engine.TouchAt(Require(rest).transform.position); break;
@@ -54,7 +72,7 @@ public static class Player
 			output.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
 		}
 		Engine.Frame();
-		return true;
+		return !Application.isQuitting;
 	}
 
 	static void Tap(string rest)
@@ -65,6 +83,7 @@ public static class Player
 		{
 			Button button = target.GetComponent<Button>();
 			if (button == null) throw new InvalidOperationException(parts[0] + " has no Button");
+			if (!button.enabled) throw new InvalidOperationException(parts[0] + " is not enabled");
 			if (!button.interactable) throw new InvalidOperationException(parts[0] + " is not interactable");
 			button.onClick.Invoke();
 			return;
@@ -99,25 +118,28 @@ public static class Player
 		if (field.textComponent != null) field.textComponent.text = field.text;
 	}
 
-	// The active object of that name, or of that path of names split by '/'.
+	// The active object of that name, or of that path of names split by '/'; "#n" at the end takes the
+	// n-th such object in the scene's order (the first when none is given).
 	public static GameObject Find(string path)
 	{
-		string[] names = path.Split('/');
+		int hash = path.LastIndexOf('#'), n;
+		if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n)) { hash = path.Length; n = 1; }
+		string[] names = path.Substring(0, hash).Split('/');
 		foreach (GameObject root in Engine.SceneRoots.ToList())
 		{
-			GameObject found = Find(root.transform, names);
+			GameObject found = Find(root.transform, names, ref n);
 			if (found != null) return found;
 		}
 		return null;
 	}
 
-	static GameObject Find(Transform t, string[] names)
+	static GameObject Find(Transform t, string[] names, ref int n)
 	{
 		if (t == null || !t.gameObject.activeInHierarchy) return null;
-		if (t.name == names[names.Length - 1] && Matches(t.parent, names, names.Length - 2)) return t.gameObject;
+		if (t.name == names[names.Length - 1] && Matches(t.parent, names, names.Length - 2) && --n == 0) return t.gameObject;
 		for (int i = 0; i < t.childCount; i++)
 		{
-			GameObject found = Find(t.GetChild(i), names);
+			GameObject found = Find(t.GetChild(i), names, ref n);
 			if (found != null) return found;
 		}
 		return null;

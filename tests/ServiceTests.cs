@@ -2,7 +2,6 @@
 // test pays), gems for coins, cloud save and autosave, push reminders, redeem codes (HomeScene).
 using System;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,29 +17,18 @@ public class ServiceTests
 		Harness.NewPlayerAtHome(() => { foreach (string tut in new[] { "tut_hire", "tut_start_game", "tut_deco" }) PlayerPrefs.SetInt(tut, 1); });
 	}
 
-	// Runs frames until the screen shows the text: cloud answers come back on another thread.
-	static string Until(string text)
-	{
-		string screen = "";
-		for (int i = 0; i < 100 && !screen.Contains(text); i++)
-		{
-			Thread.Sleep(20);
-			screen = Harness.Type("wait 0.1", "screen");
-		}
-		return screen;
-	}
-
-
 	[Fact]
 	public void WatchedVideosPayTheirRewardAndATicketReplacesTheVideo()
 	{
 		Home();
 		int gem = Data.GetGem(), coin = Data.GetCoin();
-		Assert.Contains("YouGetRewards", Harness.Type("tap watchAdsBtn watchAdsFor5Gem", "wait 1", "screen"));
+		Assert.Contains("YouGetRewards", Harness.Type("tap watchAdsBtn", "wait 1", "screen"));
 		Assert.Equal(gem + 2, Data.GetGem());
 		Assert.NotEqual("19700101000000", PlayerPrefs.GetString("watchVideoFor5Gem", "19700101000000"));
-		Assert.False(Player.Find("watchAdsBtn").GetComponent<Button>().enabled);
-		Harness.Type("tap ConfirmBtn", "tap watchAdsBtn watchAdsFor500Coin", "wait 1", "tap ConfirmBtn");
+		// Inside the 20-minute cooldown the button takes no press.
+		Harness.Type("tap ConfirmBtn", "tap watchAdsBtn", "wait 1");
+		Assert.Equal(gem + 2, Data.GetGem());
+		Harness.Type("tap watchAdsBtn watchAdsFor500Coin", "wait 1", "tap ConfirmBtn");
 		Assert.Equal(coin + 500, Data.GetCoin());
 		Assert.Equal(2, PlayerPrefs.GetInt("WatchAdsSuccessNum", 0));
 
@@ -130,18 +118,16 @@ public class ServiceTests
 		Home();
 		Data.ChangeCoin(4321);
 		int coin = Data.GetCoin();
-		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn", "tap uploadBtn", "tap ConfirmBtn");
-		Assert.Contains("UPLOAD_DATA_SUCCESS_HINT", Until("UPLOAD_DATA_SUCCESS_HINT"));
+		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn");
+		Assert.Contains("UPLOAD_DATA_SUCCESS_HINT", Harness.Type("tap uploadBtn", "tap ConfirmBtn", "screen"));
 		string cloud = File.ReadAllText(Path.Combine(Harness.DataDir, "leancloud.txt"));
 
 		// Another phone: a new player, the same cloud account.
 		Home();
 		File.WriteAllText(Path.Combine(Harness.DataDir, "leancloud.txt"), cloud);
 		Assert.NotEqual(coin, Data.GetCoin());
-		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn", "tap downloadBtn");
-		Until("ConfirmBtn");
-		Harness.Type("tap ConfirmBtn");
-		Assert.Contains("DOWNLOAD_DATA_SUCCESS_HINT", Until("DOWNLOAD_DATA_SUCCESS_HINT"));
+		Harness.Type("tap settingBtn", "wait 1", "tap accountSettingBtn");
+		Assert.Contains("DOWNLOAD_DATA_SUCCESS_HINT", Harness.Type("tap downloadBtn", "tap ConfirmBtn", "screen"));
 		Harness.Type("tap ConfirmBtn");
 		Assert.True(Application.isQuitting);
 		Harness.Restart();
