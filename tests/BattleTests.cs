@@ -78,8 +78,9 @@ public class BattleTests
 	[Fact]
 	public void ManualFightClimbsFloorsUntilTheKnightFallsThenResultsDoubleCoinsReplayAndGoHome()
 	{
-		SDDataManager dm = Home(0, 1);
-		Random.InitState(1);	// the fight's rolls are fixed, so the run ends with the knight fallen
+		// The game picks each floor's enemies on a clock seed, so the run's length varies: a knight of
+		// some experience always clears floor 1 and falls a few floors later.
+		SDDataManager dm = Home(200, 1);
 		SDBattleManager bm = Fight(1);
 		PlayUntilFinished(bm);
 

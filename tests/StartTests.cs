@@ -1,5 +1,6 @@
 // The start: naming the kingdom and the back key in Open (the start button and the story: HomeTests).
 using GameDataEditor;
+using UnityEngine;
 using Xunit;
 
 public class StartTests
