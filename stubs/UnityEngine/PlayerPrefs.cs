@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		static void Set(string key, object value) { Values[key] = value; Save(); }
