@@ -5421,7 +5421,7 @@ public class SDDataManager : PersistentSingleton<SDDataManager> {
 
 	// days since the subscriber's last weekly reward
 	public int GetDaysSinceLastWeeklyReward(){
-		DateTime lastRewardTime = getMyCurrTime();
+		DateTime lastRewardTime;
 		DateTime.TryParseExact (PlayerPrefs.GetString ("lastSubscribedWeeklyRewardTime", "19700101"), "yyyyMMdd", System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out lastRewardTime);
 		return getMyCurrTime().Subtract (lastRewardTime).Days;
 	}

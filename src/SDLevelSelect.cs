@@ -20,9 +20,9 @@ public class SDLevelSelect : MonoBehaviour
 
 	/// <summary>
 	/// The tiles are made once from levelItemPrefab, one per block up to the run's top floor
-	/// (min((dimension + 1) * 100, levelBlockNum * 10), as SDBattleManager.NextBattle ends a run),
-	/// and named "Level" + their first floor (..., Level11, Level1); each call refreshes their lock
-	/// state.
+	/// (min((dimension + 1) * 100, levelBlockNum * 10), as SDBattleManager.NextBattle ends a run);
+	/// each call sets their first floor, their name "Level" + that floor (..., Level11, Level1) and
+	/// their lock state.
 	/// </summary>
 	public void initLevelSelect()
 	{
@@ -34,7 +34,6 @@ public class SDLevelSelect : MonoBehaviour
 				Transform t = Instantiate(levelItemPrefab);
 				t.SetParent(levelItemParent);
 				t.localScale = Vector3.one;
-				t.name = "Level" + ((blockNum - 1 - i) * 10 + 1);
 				levelItems.Add(t.GetComponent<RTSingleLevelItem>());
 			}
 		}
@@ -43,6 +42,7 @@ public class SDLevelSelect : MonoBehaviour
 		{
 			RTSingleLevelItem item = levelItems[i];
 			item.startLv = (levelItems.Count - 1 - i) * 10 + 1;
+			item.name = "Level" + item.startLv;
 			item.isLevelLocked = item.startLv != 1 && item.startLv > maxPassLevel;
 			item.initSingleLevelItem();
 		}
