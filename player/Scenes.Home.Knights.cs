@@ -187,6 +187,8 @@ public static partial class Scenes
 			item.levelText = Builder.Add<Text>("levelText", item.knightPanel);
 			item.numText = Builder.Add<Text>("numText", item.knightPanel);
 			item.fightForceText = Builder.Add<Text>("fightForceText", item.knightPanel);
+			// Hidden until a list with free slots shows it; the pickers' fills never switch it.
+			item.emptyPanel = Builder.Object("emptyPanel", item.transform, false).transform;
 			item.gameObject.AddComponent<Button>().onClick.AddListener(item.BtnTapped);
 			page.items[i] = item;
 		}

@@ -126,6 +126,7 @@ public static partial class Scenes
 		RTTutsController tuts = MainOne<RTTutsController>(root, "RTTutsController", true);
 		tuts.targetRedDot = targetDot;
 		SDLevelSelect levelSelect = Builder.Find<SDLevelSelect>(root);
+		SDHeroSelect team = Builder.Find<SDHeroSelect>(root);
 		if (levelSelect != null) tuts.levelContent = levelSelect.levelItemParent;
 		tuts.transformsHideAll = new Transform[] { gameStartBtn, home.leagueBtn.transform, relicBtn, storeBtn, fieldBtn, home.signUpBtn,
 			forgeBtn, dispatchBtn, home.watchAdsBtn, targetBtn, achieveBtn, settingBtn, purchaseBtn };
@@ -144,7 +145,7 @@ public static partial class Scenes
 		MainStep(steps.tut_hire_part3, "TUT_HIRE_5", hire != null ? hire.transform : null, () => hire.closeBtnTapped());
 		MainStep(steps.tut_hire_part3, "TUT_HIRE_6", home.leaguePanel, () => league.closeBtnTapped(), tuts.showDiaStartGame);
 		// First fight: seat the hired knight and open the floor list, find floor 1, start it.
-		MainStep(steps.tut_start_game, "TUT_START_GAME_1", gameStartBtn, () => SDDataManager.Instance.autoChooseKnightToBattle(), tuts.findLevel1Btn);
+		MainStep(steps.tut_start_game, "TUT_START_GAME_1", gameStartBtn, () => { SDDataManager.Instance.autoChooseKnightToBattle(); team.initHeroSelect(); }, tuts.findLevel1Btn);
 		MainStep(steps.tut_start_game, "TUT_START_GAME_2", home.levelSelectPanel);
 		SLTutsManager.SLTut startGame = steps.tut_start_game;
 		MainStep(startGame, "TUT_START_GAME_3", null, () => {

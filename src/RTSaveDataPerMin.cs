@@ -13,6 +13,7 @@ public class RTSaveDataPerMin : MonoBehaviour {
 			if(t <= 0)
 			{
 				t = 60;
+				SDDataManager.Instance.ChangePlayerOnlineTime(60);
 				GameDataEditor.GDEDataManager.Save();
 			}
 			backupt -= Time.unscaledDeltaTime;

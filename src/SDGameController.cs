@@ -633,6 +633,7 @@ public class SDGameController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        PlayerPrefs.SetInt("battleTimes", PlayerPrefs.GetInt("battleTimes", 0) + 1);
         // Effect pools are registered before the heroes are made. The level setup waits 3 s so the
         // start animation can play first.
         registerGameObjectPoolEffects();

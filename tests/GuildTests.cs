@@ -318,5 +318,13 @@ public class GuildTests
 
 		SaveAndRestart();
 		Assert.Equal(2000, Data.GetCoin());
+
+		// The chain's eighth quest is one this version counts: it is done and the ninth follows.
+		Data.setNpcState(0, SDConstants.NPCState.Idle);
+		PlayerPrefs.SetInt("mainMissionProgress", SDConstants.firstTargetId + 7);
+		Data.SetMaxPassLevel(45);
+		Harness.Type("tap SDHomeScene LeagueBtnTapped", "wait 1", "tap RTLeague congressBtnTapped", "wait 1");
+		for (int i = 0; i < 2; i++) Harness.Type("tap RTCongressNPC0", "wait 2", "tap SLDialogManager DialogButtoTapped", "tap ConfirmBtn", "wait 1");
+		Assert.Equal(SDConstants.firstTargetId + 8, Data.getNpcs()[0].targetId);
 	}
 }

@@ -101,6 +101,7 @@ public class HomeTests
 		Dialog(1);
 		Assert.Equal(1, PlayerPrefs.GetInt("tut_start_game", 0));
 		Assert.Contains("SDLevelSelect", Harness.Screen());
+		Assert.Equal(SDDataManager.Instance.GetHeroOwned()[0].name, Harness.Text("seat0/nameText"));
 		// The guide points at the floor list's tenth block, the lowest: floors 1-10.
 		Harness.Type("tap SLPopoutIntro", "wait 1", "tap SLPopoutIntro", "wait 6");
 		Assert.Equal("GameScene", SceneManager.GetActiveScene().name);

@@ -166,6 +166,7 @@ public class KnightTests
 		int heavy = (int)Data.getArmorTypeByString("重甲");
 		Data.addArmor(1011, 1, heavy);
 		Harness.Type("tap knightBtn", "wait 1", "tap RTKnightManagePanel/item0", "wait 1", "tap armorBtn", "wait 1");
+		Assert.Null(Player.Find("SDEquipSelect/item0/emptyPanel"));
 		Harness.Type("tap SDEquipSelect/item0", "wait 1");
 		Assert.Equal(1011, Data.GetHeroEquipArmor(hash).equipId);
 		Assert.Empty(Data.GetAllUnequipArmors(false));

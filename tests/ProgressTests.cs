@@ -175,10 +175,15 @@ public class ProgressTests
 		Assert.Equal("0MINUTE\n0\n7\n", Harness.Text("playerInfoText2"));
 		Assert.Contains("introCloseBtn", Harness.Type("tap hidePlayerInfoBtn", "tap introBtn", "wait 1", "screen"));
 
-		Harness.Type("tap introCloseBtn", "wait 61");
+		// One fight and a minute of play count in the player info, and are kept across a restart.
+		Data.setHeroOwned(1, 1, 0, 1000, "Knight", 10);
+		Data.SetHeroTeam(0, 1000);
+		Harness.Type("tap introCloseBtn", "tap SDHomeScene GameStartBtnTapped", "wait 1", "tap Level1", "wait 61");
 		Harness.Restart();
 		Assert.False(Data.settingData.isMusicOn);
 		Assert.Equal(0, SDGameManager.Instance.audioManager.audioSource.volume);
+		Harness.Type("wait 2", "tap buttonStart", "wait 2", "tap SLPlayerInfoController settingBtnTapped", "wait 1", "tap playerInfoBtn", "wait 1");
+		Assert.Equal("1MINUTE\n1\n7\n", Harness.Text("playerInfoText2"));
 	}
 
 	[Fact]
