@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
+using System.Globalization;
 
 public class CharacterModel : MonoBehaviour
 {		
@@ -617,9 +618,9 @@ public class CharacterModel : MonoBehaviour
 			// like "7", not "07".
 			if (row["index"] == randInx.ToString())
 			{
-				// float.Parse follows the current culture, so a locale with comma decimals would
-				// misread values written with a dot.
-				offset = new Vector3(float.Parse(row["offsetX"]), float.Parse(row["offsetY"]), 0f);
+				// float.Parse uses the invariant culture, so values written with a dot read the
+				// same on any locale.
+				offset = new Vector3(float.Parse(row["offsetX"], CultureInfo.InvariantCulture), float.Parse(row["offsetY"], CultureInfo.InvariantCulture), 0f);
 				break;
 			}
 		}
@@ -634,7 +635,7 @@ public class CharacterModel : MonoBehaviour
             Dictionary<string, string> row = rows[i];
             if (row["index"] == randInx.ToString())
             {
-                offset = new Vector3(float.Parse(row["offsetX"]), float.Parse(row["offsetY"]), 0f);
+                offset = new Vector3(float.Parse(row["offsetX"], CultureInfo.InvariantCulture), float.Parse(row["offsetY"], CultureInfo.InvariantCulture), 0f);
                 break;
             }
         }
