@@ -93,6 +93,7 @@ public class FullScreenDialogBase : MonoBehaviour {
         background.alpha = 0;
         m_WindowCG.alpha = 0;
 
+        background.DOKill();
         background.DOFade(1, fadeTime).SetUpdate(true).SetDelay(delay);
         m_WindowCG.gameObject.SetActive(true);
 
