@@ -106,7 +106,7 @@ public class LetterSpacing : BaseMeshEffect
         int idx5 = glyphIdx * 6 + 5;
 
         if (idx3 > listVertices.Count - 1) {
-          return;
+          break;
         }
 
         UIVertex vt0 = listVertices[index + 0];
