@@ -40,7 +40,7 @@ public class PersistentSingleton<T> : MonoBehaviour where T : Component
         {
             _instance = this as T;
         }
-        else
+        else if (_instance != this)
         {
             // Removes the whole GameObject of a second copy, including any other components on it.
             Destroy(this.gameObject);
