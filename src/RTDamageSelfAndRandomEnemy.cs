@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class RTDamageSelfAndRandomEnemy : SDBasicSkillController
 {
+    private SDBattleUnit pendingTarget;
     public RTDamageSelfAndRandomEnemy()
     {
         
@@ -26,9 +27,10 @@ public class RTDamageSelfAndRandomEnemy : SDBasicSkillController
 
         performer._mpController.consumeMp(ConsumeMpPerTime);
         int damageSelf = 10;
-        // Damage is computed against the passed target, but the hit lands on a random enemy chosen
-        // later, so DEF can come from a different unit.
-        int damage = damageCaused(performer, target);
+        // The random enemy is chosen here so DEF comes from the unit that is actually hit.
+        var enemies = performer._apController._battleManager.remainingEnermyUnits;
+        pendingTarget = enemies[UnityEngine.Random.Range(0, enemies.Count)];
+        int damage = damageCaused(performer, pendingTarget);
         StartCoroutine(IEStartSkill(performer, damageSelf, damage));
     }
 
@@ -56,7 +58,8 @@ public class RTDamageSelfAndRandomEnemy : SDBasicSkillController
         // enemy remains, the indexing below throws.
         int rand = UnityEngine.Random.Range(0, count);
 
-        SDBattleUnit target = performer._apController._battleManager.remainingEnermyUnits[rand];
+        SDBattleUnit target = pendingTarget != null ? pendingTarget : performer._apController._battleManager.remainingEnermyUnits[rand];
+        pendingTarget = null;
 
         performer.playMoveTowardAnimation(target.transform.position);
         yield return new WaitForSeconds(moveTowardAndBackTime);
