@@ -41,9 +41,9 @@ public class RTDrunk : SDBasicSkillController
 
         Debug.Log(performer.name + " drunk.");
         performer._currentRageState = SDConstants.RageType.Rage;
-        // STR is set from target.originalSTR, not the performer's own value, so the result depends
+        // STR is set from the performer's own originalSTR, so the result does not depend
         // on which unit is passed as target.
-        performer.setUnitSTR(target.originalSTR * 2);
+        performer.setUnitSTR(performer.originalSTR * 2);
         performer.rageStateLastTimes = 3;
 
         // The cast costs 30% of current HP, truncated: 55 HP loses 16.
