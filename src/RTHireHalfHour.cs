@@ -139,10 +139,11 @@ public class RTHireHalfHour : MonoBehaviour {
             }
         }
 
-        // This is polled every frame from Update. It fires once the wall clock reaches the target
-        // minute; refreshEmployers then moves nextRefreshTime to the other half hour, which stops
-        // it firing again on the next frame.
-        if (currMin == nextRefreshTime) {
+        // This is polled every frame from Update. It fires once the wall clock has moved past the
+        // saved half-hour slot; the refresh then stores the current slot and moves nextRefreshTime
+        // to the other half hour, which stops it firing again on the next frame.
+        string currSlotStr = PersistentSingleton<SDDataManager>.Instance.getMyCurrTime().ToString("yyyyMMddHH") + ((currMin >= 30) ? "30" : "00");
+        if (string.CompareOrdinal(currSlotStr, PlayerPrefs.GetString("employersRefreshTime", "197001010000")) > 0) {
             saveCurrentRefreshTime();
             refreshEmployers();
 
