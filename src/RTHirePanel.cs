@@ -44,6 +44,9 @@ public class RTHirePanel : MonoBehaviour {
 	public Text clickKnightHintText;
 
 	public SLPlayerInfoController playerInfoController;
+	void OnEnable(){
+		isHiring = false;
+	}
 	void Start(){
 		
 	}
@@ -336,7 +339,11 @@ public class RTHirePanel : MonoBehaviour {
 	public Transform rareHeroInfoPanel;
 	public Transform getKnightPanel;
 	public Transform getKnightAnim;
+	private bool isHiring = false;
 	public void getRare3StarKnightBtnTapped(){
+		if (isHiring) {
+			return;
+		}
 		string recordDate = PlayerPrefs.GetString("knightDailyRefreshTime","19700101");
 		string currTime = PersistentSingleton<SDDataManager>.Instance.getMyCurrTime().ToString("yyyyMMdd");
 		// The daily limit is a calendar-date string match on the device's stored date, not a full
@@ -350,6 +357,7 @@ public class RTHirePanel : MonoBehaviour {
 		// delays.
 		if (PersistentSingleton<SDDataManager> .Instance.GetCoin () >= SDConstants.hire3StarKnightCoin) {
 			if(PersistentSingleton<SDDataManager>.Instance.checkIfCanHireKnight()){
+				isHiring = true;
 				StartCoroutine (IEGet3StarKnight ());
 			}else{
 				string text = SDGameManager.T ("GuildFull");
@@ -362,8 +370,12 @@ public class RTHirePanel : MonoBehaviour {
 		}
 	}
 	public void getRare345StarKnightBtnTapped(){
+		if (isHiring) {
+			return;
+		}
 		if (PersistentSingleton<SDDataManager> .Instance.GetGem () >= SDConstants.hire4_5StarKnightGem) {
 			if(PersistentSingleton<SDDataManager>.Instance.checkIfCanHireKnight()){
+				isHiring = true;
 				StartCoroutine (IEGet345StarKnight ());
 			}else{
 				string text = SDGameManager.T ("GuildFull");
@@ -377,8 +389,12 @@ public class RTHirePanel : MonoBehaviour {
 		}
 	}
 	public void getRare5StarKnightBtnTapped(){
+		if (isHiring) {
+			return;
+		}
 		if (PersistentSingleton<SDDataManager> .Instance.GetGem () >= SDConstants.hire5StarKnightGem) {
 			if(PersistentSingleton<SDDataManager>.Instance.checkIfCanHireKnight()){
+				isHiring = true;
 				StartCoroutine (IEGet5StarKnight ());
 			}else{
 				string text = SDGameManager.T ("GuildFull");
@@ -442,9 +458,9 @@ public class RTHirePanel : MonoBehaviour {
 		PersistentSingleton<UIEffectManager>.Instance.showAnimFadeIn(rareHeroInfoPanel);
 		getRandomRareKnight (3);
 		string currTime = PersistentSingleton<SDDataManager>.Instance.getMyCurrTime().ToString("yyyyMMdd");
-		// The daily stamp is written only after payment, so a tap during the animation is not
-		// blocked by the date check.
+		// The daily stamp is written only after payment; isHiring blocks a second tap meanwhile.
 		PlayerPrefs.SetString("knightDailyRefreshTime",currTime);
+		isHiring = false;
 		RTHeroInfo info = rareHeroInfoPanel.GetComponent<RTHeroInfo> ();
 		info.initHeroInfoPanel ();
 		info.getRareKnigts ();
@@ -458,6 +474,7 @@ public class RTHirePanel : MonoBehaviour {
 		PersistentSingleton<UIEffectManager>.Instance.hideAnimFadeOut(getKnightAnim);
 		yield return new WaitForSeconds (0.3f);
 		PersistentSingleton<SDDataManager> .Instance.ChangeGem (- SDConstants.hire4_5StarKnightGem);
+		isHiring = false;
 		PersistentSingleton<UIEffectManager>.Instance.showAnimFadeIn(rareHeroInfoPanel);
 		getRandomRareKnight (4);
 		RTHeroInfo info = rareHeroInfoPanel.GetComponent<RTHeroInfo> ();
@@ -472,6 +489,7 @@ public class RTHirePanel : MonoBehaviour {
 		PersistentSingleton<UIEffectManager>.Instance.hideAnimFadeOut(getKnightAnim);
 		yield return new WaitForSeconds (0.3f);
 		PersistentSingleton<SDDataManager> .Instance.ChangeGem (- SDConstants.hire5StarKnightGem);
+		isHiring = false;
 		PersistentSingleton<UIEffectManager>.Instance.showAnimFadeIn(rareHeroInfoPanel);
 		getRandomRareKnight (5);
 		RTHeroInfo info = rareHeroInfoPanel.GetComponent<RTHeroInfo> ();

@@ -114,8 +114,9 @@ public class KnightTests
 		Assert.Contains("CoinsNotEnough", Harness.Type("tap rare3StarBtn", "screen"));
 		Assert.Empty(Data.GetHeroOwned());
 
+		// A second tap during the draw's animation hires and charges nothing more.
 		Data.ChangeCoin(10000);
-		Harness.Type("tap rare3StarBtn", "wait 3");
+		Harness.Type("tap rare3StarBtn", "wait 1", "tap rare3StarBtn", "wait 3");
 		Assert.Single(Data.GetHeroOwned());
 		Assert.Equal(1000, Data.GetCoin());
 		Assert.Contains("DAILY_HIRE_DONE", Harness.Type("wait 3", "tap rare3StarBtn", "screen"));
