@@ -8,6 +8,7 @@ using System;
 public class RTLeanCloudManager : MonoBehaviour {
 	private bool uploadDataSuccessFlag = false;
 	private bool downloadDataFailFlag = false;
+	private volatile Action pendingMainThreadAction = null;
 	public string UserUniqId = string.Empty;
 
 	public Text uploadDataTimeText;
@@ -77,6 +78,12 @@ public class RTLeanCloudManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
+		Action pending = pendingMainThreadAction;
+		if(pending != null)
+		{
+			pendingMainThreadAction = null;
+			pending();
+		}
 		if(uploadDataSuccessFlag)
 		{
 			uploadDataSuccessFlag = false;
@@ -212,6 +219,11 @@ public class RTLeanCloudManager : MonoBehaviour {
 											};
 
 							todo2.SaveAsync().ContinueWith(t2 => {
+								if(t2.IsCanceled || t2.IsFaulted)
+								{
+									downloadDataFailFlag = true;
+									return;
+								}
 								uploadDataSuccessFlag = true;
 							});
 						}
@@ -234,6 +246,11 @@ public class RTLeanCloudManager : MonoBehaviour {
 								todo["tut_reborn_enter_congress"] = tut_reborn_enter_congress;
 								
 								todo.SaveAsync().ContinueWith(t4 => {
+									if(t4.IsCanceled || t4.IsFaulted)
+									{
+										downloadDataFailFlag = true;
+										return;
+									}
 									uploadDataSuccessFlag = true;
 								});
 							});
@@ -260,6 +277,11 @@ public class RTLeanCloudManager : MonoBehaviour {
 											};
 
 						todo2.SaveAsync().ContinueWith(t5 => {
+							if(t5.IsCanceled || t5.IsFaulted)
+							{
+								downloadDataFailFlag = true;
+								return;
+							}
 							uploadDataSuccessFlag = true;
 						});
 					}
@@ -317,7 +339,7 @@ public class RTLeanCloudManager : MonoBehaviour {
 						int ForgeLockState = todo.Get<int>("ForgeLockState");
 						int mainMissionProgress = todo.Get<int>("mainMissionProgress");
 						int tut_reborn_enter_congress = todo.Get<int>("tut_reborn_enter_congress");
-						savePlayerPrefsData(GDEData,firstTimePass100,firstTimePass500,tut_reborn,tut_ending,JobsLockState,ForgeLockState,mainMissionProgress,tut_reborn_enter_congress);
+						pendingMainThreadAction = () => savePlayerPrefsData(GDEData,firstTimePass100,firstTimePass500,tut_reborn,tut_ending,JobsLockState,ForgeLockState,mainMissionProgress,tut_reborn_enter_congress);
 					}
 					else
 					{
