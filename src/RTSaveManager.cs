@@ -425,10 +425,17 @@ public class RTSaveManager : MonoBehaviour
                             newGameData.Add("mainMissionProgress", mainMissionProgress);
                             newGameData.Add("tut_reborn_enter_congress", tut_reborn_enter_congress);
 
-                            // The flag is raised whether or not the save succeeded, because t2 is
-                            // never checked.
+                            // The success flag is raised only when the save completed; otherwise
+                            // the failure flag is raised.
                             newGameData.SaveAsync().ContinueWith(t2=>{
-                                    uploadDataSuccessFlag=true;
+                                    if (t2.IsCanceled || t2.IsFaulted)
+                                    {
+                                        downloadDataFailFlag=true;
+                                    }
+                                    else
+                                    {
+                                        uploadDataSuccessFlag=true;
+                                    }
                             });
 
 
@@ -451,7 +458,14 @@ public class RTSaveManager : MonoBehaviour
                                         gameData["tut_reborn_enter_congress"] = tut_reborn_enter_congress;
 
                                         gameData.SaveAsync().ContinueWith(t4=>{
-                                            uploadDataSuccessFlag=true;
+                                            if (t4.IsCanceled || t4.IsFaulted)
+                                            {
+                                                downloadDataFailFlag=true;
+                                            }
+                                            else
+                                            {
+                                                uploadDataSuccessFlag=true;
+                                            }
                                         });
                             });
 
@@ -474,7 +488,14 @@ public class RTSaveManager : MonoBehaviour
                         newGameData.Add("mainMissionProgress", mainMissionProgress);
                         newGameData.Add("tut_reborn_enter_congress", tut_reborn_enter_congress);
                          newGameData.SaveAsync().ContinueWith(t5=>{
-                             uploadDataSuccessFlag=true;
+                             if (t5.IsCanceled || t5.IsFaulted)
+                             {
+                                 downloadDataFailFlag=true;
+                             }
+                             else
+                             {
+                                 uploadDataSuccessFlag=true;
+                             }
                          });
 
                         }
