@@ -148,7 +148,7 @@ public class RTSignUpItem : MonoBehaviour {
 	{
 		// The SignUpDone flag is set only by the knight claim, so after day 7 every further claim
 		// is refused.
-		if(PlayerPrefs.GetInt("SignUpDone",0) == 1 || isRewardReceived == true)
+		if(PlayerPrefs.GetInt("SignUpDone",0) == 1 || isRewardReceived == true || isCurrGetRewardDay == false)
 		{
 			string str = SDGameManager.T("DAILY_SIGNUP_DONE");
 			

@@ -69,7 +69,10 @@ public class ProgressTests
 	{
 		Home();
 		int coins = Data.GetCoin();
-		Harness.Type("tap SDHomeScene signUpBtnTappped", "wait 1", "tap getRewardBtn", "wait 1");
+		// A later day's cell gives nothing before its day.
+		Harness.Type("tap SDHomeScene signUpBtnTappped", "wait 1", "tap day3 getReawrd", "wait 1");
+		Assert.Equal(coins, Data.GetCoin());
+		Harness.Type("tap getRewardBtn", "wait 1");
 		Assert.Equal(coins + 1000, Data.GetCoin());
 		Assert.Contains("DAILY_SIGNUP_DONE", Harness.Type("tap getRewardBtn", "screen"));
 		Assert.Equal(coins + 1000, Data.GetCoin());
