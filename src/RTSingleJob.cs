@@ -123,7 +123,7 @@ public class RTSingleJob : MonoBehaviour
             // Splits elapsed time into whole periods and leftover seconds. For example, 95 s with
             // a 20 s period gives timeTimes 4 and remainSecond 15.
             int remainSecond = (int)timeSpan.TotalSeconds % goldNumAddDuration;
-            int timeTimes = (int)timeSpan.TotalSeconds / goldNumAddDuration;
+            int timeTimes = Math.Max(0, (int)timeSpan.TotalSeconds / goldNumAddDuration);
             // The start time moves forward only by whole periods, so the 15 leftover seconds still
             // count toward the next payout and are not lost.
             DateTime newDateTime = jobStartTimeDataTime.AddSeconds(timeTimes * goldNumAddDuration);
