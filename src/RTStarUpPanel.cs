@@ -334,7 +334,7 @@ public class RTStarUpPanel : MonoBehaviour
             //设置训练后的属性
             afterTrainHero.initHeroData((SDConstants.CareerType)careerType,
                                         lv,
-                                        roData.starNum + 1,
+                                        roData.starNum,
                                         hp, str, 0, 0, 0, 0, 0, 0, 0, 0, mgDamage, 0, mp, 0,
                                         id,
                                         string.Empty);

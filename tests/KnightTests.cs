@@ -221,7 +221,11 @@ public class KnightTests
 		Assert.Contains("ResourcesNotEnough", Harness.Type("tap RTStarUpPanel startTrainBtnTapped", "screen"));
 
 		Data.addMaterial(10021, 20);
-		Harness.Type("wait 3", "tap trainKnightPanel", "wait 1", "tap SDHeroesSelect/item0", "wait 1", "tap RTStarUpPanel startTrainBtnTapped");
+		Harness.Type("wait 3", "tap trainKnightPanel", "wait 1", "tap SDHeroesSelect/item0", "wait 1");
+		// The preview is what the knight becomes: one star more.
+		string preview = Harness.Text("RTStarUpPanel/hp2");
+		Harness.Type("tap RTStarUpPanel startTrainBtnTapped");
+		Assert.Equal(preview, Harness.Text("RTStarUpPanel/hp1"));
 		Assert.Equal(1, Data.GetHeroOwnedByHashcode(hash).starNumUpgradeTimes);
 		Assert.Equal(0, Data.getMaterialNum(10021));
 		Assert.NotNull(Player.Find("newSkill3"));
