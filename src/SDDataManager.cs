@@ -2074,6 +2074,7 @@ public class SDDataManager : PersistentSingleton<SDDataManager> {
 			tempData.id = playerData.stones[i].id ;
 			tempData.lv = playerData.stones[i].lv ;
 			tempData.num = playerData.stones[i].num ;
+			tempData.stoneType = playerData.stones[i].stoneType ;
 			stoneListCopy.Add( tempData );
 		}
 
@@ -3456,11 +3457,11 @@ public class SDDataManager : PersistentSingleton<SDDataManager> {
 
 		int maxHours = PersistentSingleton<SDDataManager>.Instance.getMaxOfflineBonusHours();
 		// This caps at maxHours * 3600 seconds, 28800 for 8 hours. A saved time later than now
-		// gives a negative value; only the upper cap is applied.
+		// counts as zero.
 		if( totalts.TotalSeconds > 3600 * maxHours){
 			result = 3600 * maxHours ;
 		}else{
-			result = (int)totalts.TotalSeconds;
+			result = Mathf.Max(0, (int)totalts.TotalSeconds);
 		}
 		return result;
 	}
@@ -4216,13 +4217,13 @@ public class SDDataManager : PersistentSingleton<SDDataManager> {
 		if ( itemData.equipedMasterHand != null && itemData.equipedMasterHand.equipId != 0 && !checkHandheldInUnequipedHandhelds(itemData.equipedMasterHand.equipId)) {
 			unequipedHandheldNum ++;
 		}
-		if ( itemData.equipedSlaveHand != null && itemData.equipedSlaveHand.equipId != 0 && itemData.equipedMasterHand.equipId != itemData.equipedSlaveHand.equipId && !checkHandheldInUnequipedHandhelds(itemData.equipedSlaveHand.equipId)) {
+		if ( itemData.equipedSlaveHand != null && itemData.equipedSlaveHand.equipId != 0 && (itemData.equipedMasterHand == null || itemData.equipedMasterHand.equipId != itemData.equipedSlaveHand.equipId) && !checkHandheldInUnequipedHandhelds(itemData.equipedSlaveHand.equipId)) {
 			unequipedHandheldNum ++;
 		}
 		if ( itemData.equipedStone1 != null && itemData.equipedStone1.equipId != 0 && !checkStoneInUnequipedStones(itemData.equipedStone1.equipId)) {
 			unequipedStoneNum ++;
 		}
-		if ( itemData.equipedStone2 != null && itemData.equipedStone2.equipId != 0 && itemData.equipedStone1.equipId != itemData.equipedStone2.equipId && !checkStoneInUnequipedStones(itemData.equipedStone2.equipId)) {
+		if ( itemData.equipedStone2 != null && itemData.equipedStone2.equipId != 0 && (itemData.equipedStone1 == null || itemData.equipedStone1.equipId != itemData.equipedStone2.equipId) && !checkStoneInUnequipedStones(itemData.equipedStone2.equipId)) {
 			unequipedStoneNum ++;
 		}
 		
