@@ -612,9 +612,9 @@ using UnityEngine.UI;
 				}
 				else
 				{
-					// A clock set backwards gives negative seconds and so negative resources;
-					// these are still applied because only zero is filtered.
-					offlineSeconds=(int)timeSpan.TotalSeconds;
+					// A clock set backwards gives negative seconds, which count as zero so no
+					// resources are taken.
+					offlineSeconds=Mathf.Max(0,(int)timeSpan.TotalSeconds);
 				}
 				// The product is int, so a large speed times many seconds can overflow.
 				int woodGet=PersistentSingleton<SDDataManager>.Instance.getWoodMineSpeed()*offlineSeconds;
