@@ -105,6 +105,7 @@ public class SDPageController : MonoBehaviour {
 
 	//商店购买
 	public void BuyStoreItemInit (SDConstants.ItemsType type) {
+		itemsCount = 0;
 		if (type == SDConstants.ItemsType.Armor) {
 			showArmorsToSell ();	
 		} else if (type == SDConstants.ItemsType.Sword) {
