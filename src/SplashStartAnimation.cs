@@ -32,16 +32,16 @@ public class SplashStartAnimation : MonoBehaviour {
         } else {
             nextSplash.SetActive(false);
         }
-        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 1, FADE_DURATION).OnComplete(OnComplete);
+        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 1, FADE_DURATION).SetTarget(m_CanvasGroup).OnComplete(OnComplete);
     }
 
     void OnComplete() {
         m_CanvasGroup.DOKill();
         // The splash stays fully visible for duration seconds before fading out. With the
         // defaults, the total is 0.5 + 3 + 0.5 = 4 seconds.
-        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 0, FADE_DURATION).SetDelay(duration).OnComplete(() => {
+        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 0, FADE_DURATION).SetDelay(duration).SetTarget(m_CanvasGroup).OnComplete(() => {
             if (isZalrelixVersion) {
-                StartCoroutine(ActiveNextScene());
+                m_AsyncOperation.allowSceneActivation = true;
             } else {
                 nextSplash.SetActive(true);
             }
@@ -64,9 +64,9 @@ public class SplashStartAnimation : MonoBehaviour {
     void Update() {
         if (Input.anyKeyDown) {
             m_CanvasGroup.DOKill();
-            DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 0, FADE_DURATION).OnComplete(() => {
+            DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 0, FADE_DURATION).SetTarget(m_CanvasGroup).OnComplete(() => {
                 if (isZalrelixVersion) {
-                    StartCoroutine(ActiveNextScene());
+                    m_AsyncOperation.allowSceneActivation = true;
                 } else {
                     nextSplash.SetActive(true);
                 }
