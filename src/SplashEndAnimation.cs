@@ -29,7 +29,7 @@ public class SplashEndAnimation : MonoBehaviour {
     void OnEnable() {
         // The fade-in runs every time the object is enabled. Any key press skips straight to the
         // fade-out.
-        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 1, 0.5f);
+        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 1, 0.5f).SetTarget(m_CanvasGroup);
 
         if (autoComplete) {
             Invoke("OnComplete", autoCompleteDelay);
@@ -44,7 +44,7 @@ public class SplashEndAnimation : MonoBehaviour {
 
     void OnComplete() {
         m_CanvasGroup.DOKill();
-        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 0, 0.5f).OnComplete(() => {
+        DOTween.To(() => m_CanvasGroup.alpha, x => m_CanvasGroup.alpha = x, 0, 0.5f).SetTarget(m_CanvasGroup).OnComplete(() => {
             StartCoroutine(ActiveNextScene());
         });
     }
