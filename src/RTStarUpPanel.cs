@@ -119,10 +119,10 @@ public class RTStarUpPanel : MonoBehaviour
     public void setupBadgeByCurrStarNum(int starNum)
     {
         //根据策划表
-        //10020 1--2, 注意：不是x星骑士训练时候需要的数量
-        //10021 2--3
-        //10022 3--4
-        //10023 4--5
+        //10021 1--2, 注意：不是x星骑士训练时候需要的数量
+        //10022 2--3
+        //10023 3--4
+        //10024 4--5
         badgeId = 10020 + starNum;
 
         //星级和所需数量
