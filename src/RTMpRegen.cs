@@ -64,9 +64,9 @@ public class RTMpRegen : SDBasicSkillController
         target.showMpAddState();
         Debug.Log(performer.name + " mp regen " + mpRegen + " to " + target.name);
         target._currentMpAddState = SDConstants.MpAddType.AddMp;
-        // The new MP regen value is the target's current HP regen per turn plus the bonus. The
+        // The new MP regen value is the target's current MP regen per turn plus the bonus. The
         // duration is overwritten, not extended.
-        target.setUnitMpRegen(target.getUnitHPRegenPerTurn() + mpRegen);
+        target.setUnitMpRegen(target.getUnitMPRegenPerTurn() + mpRegen);
         target.mpAddStateLastTimes = mpRegenLastTimes;
         //wait for skill ending
         yield return new WaitForSeconds(skillLastTime);

@@ -320,6 +320,7 @@ public class SDBattleUnit : MonoBehaviour
 	public int getUnitDmgReflection() { return dmgReflection; }
 	public int getUnitGoldRate() { return goldRate; }
 	public int getUnitHPRegenPerTurn() { return hpRegen; }
+	public int getUnitMPRegenPerTurn() { return mpRegen; }
 	public int getUnitSpeed() { return speed; }
 	public int getUnitLEVEL() { return unitLevel; }
 

@@ -187,6 +187,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AnMpRegenPotionAddsItsOwnAmountEachTurn()
+	{
+		SDDataManager dm = Home(0, 1);
+		dm.addPotion(10075, true, 1);
+		SDBattleManager bm = Fight(1);
+		SDBattleUnit hero = bm.allHeroUnits[0];
+		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
+		hero.setUnitHpRegen(7);
+
+		Harness.Type("tap potionBtn", "wait 1", "tap BagItem0", "tap useBtn", "wait 1", "click HERO1000", "wait 3");
+		hero._mpController.initMp(100);
+		hero._mpController.consumeMp(100);
+		hero.checkMpRegenStates();
+		Assert.Equal(20, hero._mpController.CurrentMp);
+	}
+
+	[Fact]
 	public void TheFreeCoinComesAfterTwoMinutesAndPaysOnATap()
 	{
 		SDDataManager dm = Home(0, 1);
