@@ -416,7 +416,7 @@ public class RTLeanCloudManager : MonoBehaviour {
 		UnityEngine.Debug.Log("registerUser");
 
 		String username = getUserUniqId();
-		String password = "leancloud";
+		String password = Guid.NewGuid().ToString("N");
 		String email = getUserUniqId();
 
 		AVUser user = new AVUser();

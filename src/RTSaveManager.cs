@@ -622,7 +622,7 @@ public class RTSaveManager : MonoBehaviour
     public void registerUser(){
           Debug.Log("registerUser");
          String username =getUserUniqId();
-          String password = "YOUR_PASSWORD";
+          String password = Guid.NewGuid().ToString("N");
          String email = getUserUniqId();
          AVUser user = new AVUser();
          user.Username = username;
