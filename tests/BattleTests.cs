@@ -30,6 +30,13 @@ public class BattleTests
 		return Object.FindObjectOfType<SDBattleManager>();
 	}
 
+	// Waits for the first knight's turn and answers that knight.
+	static SDBattleUnit HeroOnItsTurn(SDBattleManager bm)
+	{
+		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
+		return bm.allHeroUnits[0];
+	}
+
 	// Manual play: on each knight's turn, its default skill on the first enemy left (a click on it).
 	static void PlayUntilFinished(SDBattleManager bm)
 	{
@@ -128,8 +135,7 @@ public class BattleTests
 	{
 		Home(0, 620001);	// a two-star vagrant: its Duel costs it a tenth of its max HP
 		SDBattleManager bm = Fight(1);
-		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
-		SDBattleUnit hero = bm.allHeroUnits[0], enemy = bm.remainingEnermyUnits[0];
+		SDBattleUnit hero = HeroOnItsTurn(bm), enemy = bm.remainingEnermyUnits[0];
 		hero._hpController.getDamaged(hero._hpController.CurrentHp - 1, false);
 		enemy._hpController.getDamaged(enemy._hpController.CurrentHp - 1, false);
 		Random.InitState(1);	// neither dodges
@@ -171,11 +177,9 @@ public class BattleTests
 	{
 		SDDataManager dm = Home(0, 1);
 		dm.addPotion(10071, true, 2);
-		SDBattleManager bm = Fight(1);
-		SDBattleUnit hero = bm.allHeroUnits[0];
+		SDBattleUnit hero = HeroOnItsTurn(Fight(1));
 		hero._hpController.getDamaged(10, false);
 		int hp = hero._hpController.CurrentHp;
-		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
 
 		Harness.Type("tap potionBtn", "wait 1");
 		Assert.True(SDGameManager.Instance.isGamePaused);
@@ -189,11 +193,8 @@ public class BattleTests
 	[Fact]
 	public void AnMpRegenPotionAddsItsOwnAmountEachTurn()
 	{
-		SDDataManager dm = Home(0, 1);
-		dm.addPotion(10075, true, 1);
-		SDBattleManager bm = Fight(1);
-		SDBattleUnit hero = bm.allHeroUnits[0];
-		for (int n = 0; n < 20 && !bm.isWaitingPlayerAction; n++) Harness.Type("wait 0.5");
+		Home(0, 1).addPotion(10075, true, 1);
+		SDBattleUnit hero = HeroOnItsTurn(Fight(1));
 		hero.setUnitHpRegen(7);
 
 		Harness.Type("tap potionBtn", "wait 1", "tap BagItem0", "tap useBtn", "wait 1", "click HERO1000", "wait 3");
